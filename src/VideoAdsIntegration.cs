@@ -39,7 +39,7 @@ public class VideoAdsIntegration : MonoBehaviour
 		Advertisement.Show (placementID, options);
 	}
 
-	private void HandleShowResult (ShowResult result)
+	internal void HandleShowResult (ShowResult result)
 	{
 		switch (result) {
 		case ShowResult.Finished: {

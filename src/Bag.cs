@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Bag : MonoBehaviour
+{
+    public int capacity;
+}

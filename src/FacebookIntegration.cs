@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class FacebookIntegration : MonoBehaviour
+{
+    public static FacebookIntegration Instance = null;
+    public string facebookPage;
+
+    void Awake()
+    {
+        if (Instance)
+        {
+            Destroy(gameObject);
+        }
+        else
+        {
+            DontDestroyOnLoad(gameObject);
+            Instance = this;
+        }
+    }
+
+    public void OpenFacebook()
+    {
+        Application.OpenURL(facebookPage);
+    }
+}
