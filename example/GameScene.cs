@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
@@ -50,18 +49,19 @@ public static class GameScene
 
         // The player: Player and FPSController; "Guns" holds gun 1, gun 2, then the camera's home.
         GameObject playerObject = Kit.Obj("Player", null, true, "Player");
-        Player player = Kit.Add<Player>(playerObject, p => p.isWaveMode = waveMode);
         Kit.Add<FPSController>(playerObject);
+        Player player = Kit.Add<Player>(playerObject, p => p.isWaveMode = waveMode);
 
         GameObject guns = Kit.Obj("Guns", playerObject);
         GunManager gunManager = Kit.Add<GunManager>(guns);
         player.gunManager = gunManager;
 
-        GameObject primaryBullet = BulletPrefab("Bullet", 200);
-        GameObject specialBullet = BulletPrefab("SpecialBullet", 50);
+        GameObject groundHit = EffectPrefab("GroundHitEffect", 1f), waterHit = EffectPrefab("WaterHitEffect", 1f);
+        GameObject primaryBullet = BulletPrefab("Bullet", 200, groundHit, waterHit);
+        GameObject specialBullet = BulletPrefab("SpecialBullet", 50, groundHit, waterHit);
         GameObject fireEffect = EffectPrefab("FireEffect", 0.2f);
 
-        Gun gun1 = BuildGun(guns, "Shotgun B MP153", 2, false, 1);
+        Gun gun1 = BuildGun(guns, "Shotgun B MP153", 2, false, 10);
         Gun gun2 = BuildGun(guns, "Shotgun M4", 3, true, 15);
 
         Kit.Add<Camera>(Kit.Obj("Main Camera", guns, true, "MainCamera"));
@@ -184,7 +184,11 @@ public static class GameScene
         return gun;
     }
 
-    static GameObject BulletPrefab(string name, float speed)
+    /// <summary>
+    /// A bullet; the follow shot's one is slower, so it outlives the slow motion that it is
+    /// followed through.
+    /// </summary>
+    static GameObject BulletPrefab(string name, float speed, GameObject groundHit, GameObject waterHit)
     {
         GameObject go = Kit.Obj(name);
         Kit.Add<SphereCollider>(go, c => c.radius = 0.1f);
@@ -192,8 +196,8 @@ public static class GameScene
         Kit.Add<Bullet>(go, b =>
         {
             b.speed = speed;
-            b.GroundHitEffect = EffectPrefab("GroundHitEffect", 1f);
-            b.WaterHitEffect = EffectPrefab("WaterHitEffect", 1f);
+            b.GroundHitEffect = groundHit;
+            b.WaterHitEffect = waterHit;
         });
         return Engine.Prefab(go);
     }
@@ -256,7 +260,7 @@ public static class GameScene
                 circle[j].position = new Vector3(radius * Mathf.Sin(angle), height, radius * Mathf.Cos(angle));
             }
 
-            int ducks = WaveDucks[k], groups = (ducks + 2) / 3;
+            int ducks = WaveDucks[k], groups = (ducks + 2) / 3, named = 0;
             for (int g = 0; g < groups; g++)
             {
                 int first = g * points / groups;
@@ -264,7 +268,8 @@ public static class GameScene
                 lake.transform.position = new Vector3(-3f + 1.5f * g, 0.3f, -1.5f + k * 0.6f);
 
                 int size = ducks / groups + (g < ducks % groups ? 1 : 0);
-                GameObject group = DuckGroup("DuckGroup (" + (g + 1) + ")", wave, size, circle[first].position);
+                GameObject group = DuckGroup("DuckGroup (" + (g + 1) + ")", wave, size, circle[first].position, "Duck " + (k + 1) + ".", named + 1);
+                named += size;
                 DuckGroup duckGroup = group.GetComponent<DuckGroup>();
                 duckGroup.lake = lake.transform;
                 duckGroup.route = new Transform[points];
@@ -313,7 +318,7 @@ public static class GameScene
 
         // Time out and the last wave lead to the restart / menu popup.
         GameObject gameOver = Kit.Panel(canvas, "GameOverPopup");
-        Kit.Label(gameOver, "Text", "GAME OVER");
+        Kit.Label(gameOver, "Text", "PLAY AGAIN?");
         Kit.Trans(gameOver, tm, "RestartButton");
         Kit.Trans(gameOver, tm, "MenuButton");
         player.seasonFailedMessage = Message(canvas, "SeasonFailedMessage", "TIME IS UP", gameOver);
@@ -359,7 +364,7 @@ public static class GameScene
             }
         }
 
-        GameObject groupPrefab = Engine.Prefab(DuckGroup("DuckGroup", null, 3, Vector3.zero));
+        GameObject groupPrefab = Engine.Prefab(DuckGroup("DuckGroup", null, 3, Vector3.zero, "Duck ", 1));
         Kit.Add<DuckManager>(Kit.Obj("DuckManager"), m => { m.groupPrefab = groupPrefab; m.interval = 6; m.maxGroups = 3; });
 
         GameObject selectInfinity = Kit.Panel(canvas, "SelectInfinityPanel");
@@ -376,15 +381,18 @@ public static class GameScene
         player.stateCompletedMessage = Message(canvas, "StateCompletedMessage", "STATE COMPLETED", selectInfinity);
     }
 
-    /// <summary>A duck group (tag "Group") at position with size ducks side by side.</summary>
-    static GameObject DuckGroup(string name, GameObject parent, int size, Vector3 position)
+    /// <summary>
+    /// A duck group (tag "Group") at position with size ducks side by side, named prefix and a
+    /// number counting from first.
+    /// </summary>
+    static GameObject DuckGroup(string name, GameObject parent, int size, Vector3 position, string prefix, int first)
     {
         GameObject group = Kit.Obj(name, parent, true, "Group");
         group.transform.position = position;
         Kit.Add<DuckGroup>(group, g => g.speed = GroupSpeed);
         for (int i = 0; i < size; i++)
         {
-            GameObject duck = Kit.Obj("Duck (" + (i + 1) + ")", group, true, "Duck");
+            GameObject duck = Kit.Obj(prefix + (first + i), group, true, "Duck");
             duck.transform.position = position + new Vector3(1.5f * i - 0.75f * (size - 1), 0.5f * (i % 2), 0);
             Kit.Add<Rigidbody>(duck, r => r.useGravity = false);
             Kit.Add<SphereCollider>(duck, c => c.radius = 0.5f);

@@ -63,6 +63,8 @@ public static class MainMenuScene
         Text energyText = Kit.Label(energy, "EnergyText");
         Kit.Trans(Kit.Obj("EnergyContainer", energy), tm, "EnergyPlusButton", null, "PlusButton");
         liveTime.text = Kit.Label(energy, "RefillTime", "05 : 00");
+        // Back from a game, the kept LiveTime counts down on this menu's label.
+        if (LiveTime.Instance) LiveTime.Instance.text = liveTime.text;
         Kit.Add<MonitorEnergy>(energy, m => { m.text = energyText; m.data = "Energy"; });
         Kit.Add<MonitorEnergyPlusButton>(energy);
         GameObject indicator = Kit.Obj("EnergyIndicator", energy);
@@ -175,6 +177,7 @@ public static class MainMenuScene
         Kit.Add<WaveUnlocking>(waves, w => w.buttons = waveButtons);
         Kit.Add<Deactivator>(Kit.Label(waves, "LockedWaveMessage", "Complete the previous waves first.", false).gameObject, d => d.lifeTime = 2);
         HuntButtons(waves, tm, hunt);
+        waves.GetComponent<Escape>().goBackPanel = "SelectWeapon1Panel";
 
         // States: "State 1".."State 26" shown up to the last unlocked one.
         GameObject states = Kit.Panel(canvas, "SelectInfinityPanel");
@@ -188,6 +191,7 @@ public static class MainMenuScene
         }
         Kit.Add<InfinityUnlocking>(states, u => u.buttons = stateButtons);
         HuntButtons(states, tm, hunt);
+        states.GetComponent<Escape>().goBackPanel = "SelectModePanel";
 
         // Popups of the selection panels.
         Kit.Trans(SharedPanels.Popup(canvas, tm, "LakeUnlockedPopup", "The lake is unlocked!"), tm, "LakeButton", null, "ContinueButton");

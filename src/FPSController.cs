@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Turns the player's view with the look input: yaw about the world's up, pitch kept within
-/// [minimumY, maximumY] of originalRotation. Each frame's look is added to the current rotation,
-/// so the recoil that Player.Jerk adds is kept.
+/// Turns the player's view with the look input: yaw about the world's up and pitch kept within
+/// [minimumY, maximumY], both counted from originalRotation. The rotation is set before
+/// Player.Update, which adds the recoil of Player.Jerk on top for that frame.
 /// </summary>
 public class FPSController : MonoBehaviour
 {
@@ -11,9 +11,9 @@ public class FPSController : MonoBehaviour
     public float minimumY = -60f, maximumY = 60f;
 
     Quaternion original = Quaternion.identity;
-    float rotationY;
+    float rotationX, rotationY;
 
-    /// <summary>The spawn point's rotation, set by Player; the pitch counts from it again.</summary>
+    /// <summary>The spawn point's rotation, set by Player; the turns count from it again.</summary>
     public Quaternion originalRotation
     {
         get
@@ -23,6 +23,7 @@ public class FPSController : MonoBehaviour
         set
         {
             original = value;
+            rotationX = 0f;
             rotationY = 0f;
         }
     }
@@ -32,11 +33,10 @@ public class FPSController : MonoBehaviour
         if (!ScreenManager.Started)
             return;
 
-        float yaw = Input.GetAxis("Mouse X") * sensitivityX;
-        float pitch = Mathf.Clamp(rotationY + Input.GetAxis("Mouse Y") * sensitivityY, minimumY, maximumY) - rotationY;
-        rotationY += pitch;
+        rotationX += Input.GetAxis("Mouse X") * sensitivityX;
+        rotationY = Mathf.Clamp(rotationY + Input.GetAxis("Mouse Y") * sensitivityY, minimumY, maximumY);
 
         // Looking up is a negative turn about the local right axis.
-        transform.rotation = Quaternion.AngleAxis(yaw, Vector3.up) * transform.rotation * Quaternion.AngleAxis(-pitch, Vector3.right);
+        transform.rotation = Quaternion.AngleAxis(rotationX, Vector3.up) * original * Quaternion.AngleAxis(-rotationY, Vector3.right);
     }
 }

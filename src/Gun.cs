@@ -224,6 +224,8 @@ public class Gun : MonoBehaviour
             }
         }
 
+        ZoomAdjustment(zoomIndex);
+
         if(locked)
         {
             crosshairColor = Color.red;
@@ -317,6 +319,7 @@ public class Gun : MonoBehaviour
             audi.clip = fireAudio;
             audi.Play();
             DecreaseAmmo();
+            FncShowGunUpgradeLevel();
 
             // Last round: the HUD buttons hide until the reload finishes and turns them back on.
             if (ammo <= 0)
@@ -700,7 +703,7 @@ public class Gun : MonoBehaviour
     internal int FireCount;
 
     /// <summary>
-    /// Not called from the shown code; it counts shots and shows the upgrade prompt on the first
+    /// Called by Fire for each shot; it counts shots and shows the upgrade prompt on the first
     /// shot while range is below max.
     /// </summary>
     void FncShowGunUpgradeLevel()

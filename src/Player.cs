@@ -467,6 +467,7 @@ public class Player : MonoBehaviour
     public void StartInfinity()
     {
         int stateIndex = PlayerPrefs.GetInt("StateIndex");
+        SetPlayerPosition(stateIndex - 1);
         Variable.Reset();
         // A target of 10000 keeps the kill check in Update from ending the endless mode in normal
         // play.

@@ -247,11 +247,9 @@ public class TransitionManager : MonoBehaviour
                 int bulletcostlimit = instance.GetCoins();
                 if (currentcoins >= bulletcostlimit)
                 {
-                    var currentenergy = PlayerPrefs.GetInt("Energy");
-                    int totalenergy = currentenergy + instance.GetEnergiesPurchased();
-                    // Energy is capped at 7 after adding the purchase, but the full coin cost is
-                    // still charged. Example: 6 energy plus 3 bought stores 7, and all 3 are paid
-                    // for.
+                    // Energy counts from the stored energy, so its count is the new total, capped
+                    // at 7. Example: 3 energy plus 1 bought stores 4, and the 1 is paid for.
+                    int totalenergy = instance.GetEnergiesPurchased();
                     if (totalenergy > 7)
                     {
                         totalenergy = 7;
@@ -260,7 +258,7 @@ public class TransitionManager : MonoBehaviour
 
                     PlayerPrefs.SetInt("TOTAL_COIN_KEY", currentcoins - instance.GetCoins());
                     PlayerPrefs.Save();
-                    instance.Reset();
+                    instance.Reload();
                 }
                 else
                 {

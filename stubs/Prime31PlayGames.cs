@@ -9,7 +9,7 @@ namespace Prime31
     public static class PlayGameServices
     {
         static bool signedIn;
-        static readonly Dictionary<string, long> scores = new Dictionary<string, long>();
+        static Dictionary<string, long> scores = new Dictionary<string, long>();
 
         public static void authenticate()
         {
