@@ -55,6 +55,21 @@ public static class Play
         PlayerPrefs.SetInt("TOTAL_COIN_KEY", coins);
     }
 
+    /// <summary>
+    /// From the menu into a game scene with weapon 0 or 1, by the test key L: the slide, the
+    /// interstitial and the loading bar, until the scene is playing.
+    /// </summary>
+    public static void ToGame(string scene, int weapon = 0, int coins = 3500)
+    {
+        ToMenu(coins);
+        PlayerPrefs.SetString("SceneName", scene);
+        PlayerPrefs.SetInt("WeaponIndex", weapon);
+        PlayerPrefs.SetInt("Bag", 1000);
+        Do("key L");
+        for (int i = 0; i < 60 && !(Engine.ActiveScene == scene && ScreenManager.Started); i++) Do("wait 0.5");
+        Assert.Equal(scene, Engine.ActiveScene);
+    }
+
     static void RestoreStatics()
     {
         var types = new[] { typeof(Player).Assembly, typeof(Prime31.GoogleIAB).Assembly }
