@@ -179,6 +179,11 @@ public static class Game
             });
             if (shown == 0) s.AppendLine("no duck in view");
         }
+        // Effects still showing: the muzzle flash and the ground and water hits.
+        List<string> effects = new List<string>();
+        foreach (GameObject root in Engine.Roots)
+            if (root.activeInHierarchy && root.name.EndsWith("Effect(Clone)")) effects.Add(root.name.Replace("(Clone)", ""));
+        if (effects.Count > 0) s.AppendLine("effects: " + string.Join(", ", effects));
         return s.ToString().TrimEnd();
     }
 

@@ -80,8 +80,13 @@ public static class GameScene
         Kit.Label(multiKill, "Text");
         Kit.Add<Deactivator>(multiKill, d => d.lifeTime = 2);
 
-        Kit.Add<Image>(Kit.Obj("Gun1Cover", hud), i => i.sprite = Kit.Sprite("Gun1Cover"));
-        Kit.Add<Image>(Kit.Obj("Gun2Cover", hud, false), i => i.sprite = Kit.Sprite("Gun2Cover"));
+        // The covers show which weapon the hunt started with.
+        for (int n = 1; n <= 2; n++)
+        {
+            GameObject cover = Kit.Obj("Gun" + n + "Cover", hud, n == 1);
+            Kit.Add<Image>(cover, i => i.sprite = Kit.Sprite(cover.name));
+            Kit.Label(cover, "Weapon", n == 1 ? "SHOTGUN" : "RIFLE");
+        }
 
         player.bulletText = Kit.Label(hud, "BulletText");
         player.timeText = Kit.Label(hud, "TimeText");
@@ -140,6 +145,9 @@ public static class GameScene
             BuildStates(canvas, tm, player);
 
         SharedPanels.Build(canvas, tm, hunt);
+        // Opened from play, the bag shop is left by buying a bag (its Escape is turned off there):
+        // a Back would leave the HUD stopped.
+        canvas.transform.Find("BagPurchasePanel/BackButton").gameObject.SetActive(false);
     }
 
     /// <summary>One gun with its placeholders; firing position on the camera's line of sight.</summary>

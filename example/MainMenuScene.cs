@@ -232,12 +232,11 @@ public static class MainMenuScene
         return slide;
     }
 
-    /// <summary>A map button whose two dependencies are lock indicators (a lock, a price).</summary>
+    /// <summary>A map button whose two dependencies are lock indicators (a "locked" mark, a price).</summary>
     static GameObject MapButton(GameObject panel, TransitionManager tm, string id, string price)
     {
         GameObject button = Kit.Trans(panel, tm, id);
-        GameObject padlock = Kit.Obj("Lock", button);
-        Kit.Add<Image>(padlock);
+        GameObject padlock = Kit.Label(button, "Lock", "locked").gameObject;
         button.GetComponent<ButtonTransition>().dependencies = new[] { padlock, Kit.Label(button, "Price", price).gameObject };
         return button;
     }

@@ -38,6 +38,8 @@ public static class SharedPanels
         Kit.Label(video, "Title", "Watch a video: +50 coins");
         Kit.Label(video, "Code", "1"); // child 1: the video code TransitionManager parses
         Kit.Add<VideoButtonUpdate>(video);
+        // After a video the button greys itself while Unity Ads has none ready.
+        video.GetComponent<Button>().onClick.AddListener(() => VideoAdsIntegration.Instance.InteractViaButton(video.GetComponent<Button>()));
         GameObject twitter = Kit.Trans(earn, tm, "TwitterButton");
         twitter.GetComponent<Button>().onClick.AddListener(() => TwitterIntegration.Instance.OpenTwitter());
         Kit.Trans(earn, tm, "BackButton");

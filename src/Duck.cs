@@ -100,5 +100,11 @@ public class Duck : MonoBehaviour
     {
         if (alive && collision.gameObject.GetComponent<Bullet>())
             Die();
+        // A dead duck lands on the ground or the water and lies there.
+        else if (!alive && (collision.transform.tag == "Terrain" || collision.transform.tag == "Water"))
+        {
+            body.useGravity = false;
+            body.velocity = Vector3.zero;
+        }
     }
 }
