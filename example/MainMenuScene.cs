@@ -190,12 +190,13 @@ public static class MainMenuScene
             Kit.Add<Animator>(Kit.Label(stateButtons[i], "Name", "State " + (i + 1)).gameObject, a => a.stateLength = 1f);
         }
         Kit.Add<InfinityUnlocking>(states, u => u.buttons = stateButtons);
-        HuntButtons(states, tm, hunt);
-        states.GetComponent<Escape>().goBackPanel = "SelectModePanel";
+        // Opened by the jungle popup's Deactivator, which points its way back at itself: no Back here.
+        HuntButtons(states, tm, hunt, false);
 
         // Popups of the selection panels.
         Kit.Trans(SharedPanels.Popup(canvas, tm, "LakeUnlockedPopup", "The lake is unlocked!"), tm, "LakeButton", null, "ContinueButton");
-        Kit.Trans(SharedPanels.Popup(canvas, tm, "JungleUnlockedPopup", "The jungle is unlocked!"), tm, "JungleButton", null, "ContinueButton");
+        // The bought jungle leads on to its states: the popup closes itself and opens the state panel.
+        Kit.Add<Deactivator>(SharedPanels.Popup(canvas, tm, "JungleUnlockedPopup", "The jungle is unlocked!"), d => { d.lifeTime = 3; d.trigger = states; });
         SharedPanels.Popup(canvas, tm, "JungleLockedPopup", "The jungle unlocks at level 4.");
         SharedPanels.Popup(canvas, tm, "GunUpgradePopup", "Gun upgrades unlock at level 2.");
 
@@ -255,14 +256,14 @@ public static class MainMenuScene
     }
 
     /// <summary>The cartridge and hunt buttons at the end of the selection.</summary>
-    static void HuntButtons(GameObject panel, TransitionManager tm, GameObject hunt)
+    static void HuntButtons(GameObject panel, TransitionManager tm, GameObject hunt, bool back = true)
     {
         SharedPanels.Monitor(panel, "BagText", "Bag");
         Kit.Trans(panel, tm, "GetCartridgesButton");
         Kit.Trans(panel, tm, "BulletPlusButton");
         Kit.Trans(panel, tm, "HuntButton", new[] { hunt });
         Kit.Trans(panel, tm, "GamePlayHuntButton", new[] { hunt });
-        Kit.Trans(panel, tm, "BackButton");
+        if (back) Kit.Trans(panel, tm, "BackButton");
     }
 
     static void SetDuckMesh(Transform t, GameObject duckMesh)

@@ -94,9 +94,12 @@ public class ShopJobsTests
         Assert.True(Shows("JungleUnlockedPopup"));
         Assert.Equal(1000, Coins());
         Assert.Equal(1, Int("Map2Unlocked"));
-        Do("click JungleUnlockedPopup/ContinueButton");
-        Assert.True(Shows("SelectWeapon1ConfirmPanel"));
+        Do("wait 3.5");
+        Assert.True(Shows("SelectInfinityPanel"));
         Assert.Equal("InfinityMode", PlayerPrefs.GetString("SceneName"));
+        ScreenManager.SetActive("Canvas", "SelectModePanel");
+        Do("click JungleButton", "wait 0.1");
+        Assert.True(Shows("SelectWeapon1ConfirmPanel"));
     }
 
     // Job 16
@@ -244,7 +247,7 @@ public class ShopJobsTests
         Assert.Equal(Color.white, Find("Wave 3").GetComponent<Image>().color);
         Assert.DoesNotContain("LockedWaveMessage", Screen());
 
-        // Nothing in the menu opens the state panel (see the report); it is opened here directly.
+        // The state panel opens after the jungle is bought; here it is opened directly.
         PlayerPrefs.SetInt("LastStateUnlocked", 3);
         ScreenManager.SetActive("Canvas", "SelectInfinityPanel");
         Do("wait 0.1");
@@ -464,7 +467,7 @@ public class ShopJobsTests
         ToMenu(1000);
         PlayerPrefs.SetString("SceneName", "InfinityMode");
         PlayerPrefs.SetInt("Energy", 0);
-        // Nothing in the menu opens the state panel (see the report); it is opened here directly.
+        // The state panel opens after the jungle is bought; here it is opened directly.
         ScreenManager.SetActive("Canvas", "SelectInfinityPanel");
         Do("click GetCartridgesButton", "click Bag1BuyButton");
         Assert.True(Shows("NoMoreEnergyPopup"));
