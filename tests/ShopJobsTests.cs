@@ -298,6 +298,9 @@ public class ShopJobsTests
         Do("click NotEnoughCoinsPopup/InactiveButton", "click EnergyDownButton", "click EnergyConfirmButton");
         Assert.Equal(6, Int("Energy"));
         Assert.Equal(50, Coins());
+        // After a purchase the order counts on from the new energy.
+        Do("wait 0.1", "click EnergyUpButton");
+        Assert.Contains("EnergyText: 7 / 7", Screen());
     }
 
     [Fact]
