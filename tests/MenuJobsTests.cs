@@ -232,15 +232,6 @@ public class StoreAndLinksJobsTests
         Assert.True(Logged("Play Games: score 400 submitted"));
         Assert.True(Logged("Leaderboard leaderboard_best_score: 400"));
     }
-
-    /// <summary>Key L from the menu with SceneName set, until the scene has started.</summary>
-    internal static void ToScene(string scene)
-    {
-        PlayerPrefs.SetString("SceneName", scene);
-        Do("key L");
-        for (int i = 0; i < 60 && !(Engine.ActiveScene == scene && ScreenManager.Started); i++) Do("wait 0.5");
-        Assert.Equal(scene, Engine.ActiveScene);
-    }
 }
 
 /// <summary>Jobs 12 and 13: rewarded videos and interstitials.</summary>
@@ -322,7 +313,7 @@ public class AdsJobsTests
         AdNetwork.Interstitial.fill = false;
         AdsIntegration.Instance.LoadInterstitial();
         PlayerPrefs.SetInt("ReturnCode", 5);
-        StoreAndLinksJobsTests.ToScene("WaveMode");
+        ToScene("WaveMode");
         Assert.False(Logged("Interstitial shown"));
         Assert.Equal(5, Int("ReturnCode"));
     }

@@ -62,12 +62,24 @@ public static class Play
     public static void ToGame(string scene, int weapon = 0, int coins = 3500)
     {
         ToMenu(coins);
-        PlayerPrefs.SetString("SceneName", scene);
         PlayerPrefs.SetInt("WeaponIndex", weapon);
         PlayerPrefs.SetInt("Bag", 1000);
+        ToScene(scene);
+    }
+
+    /// <summary>Key L from the menu with SceneName set, until the scene is playing.</summary>
+    public static void ToScene(string scene)
+    {
+        PlayerPrefs.SetString("SceneName", scene);
         Do("key L");
+        WaitForScene(scene);
+    }
+
+    /// <summary>Runs the frames until the scene is loaded and playing (fails after 30 s).</summary>
+    public static void WaitForScene(string scene)
+    {
         for (int i = 0; i < 60 && !(Engine.ActiveScene == scene && ScreenManager.Started); i++) Do("wait 0.5");
-        Assert.Equal(scene, Engine.ActiveScene);
+        Assert.True(Engine.ActiveScene == scene && ScreenManager.Started, "not playing " + scene + " but " + Engine.ActiveScene);
     }
 
     static void RestoreStatics()

@@ -15,7 +15,7 @@ static class Hunt
     {
         Prepare(scene, prefs);
         Do("wait 4.5", "key L");
-        Until(() => Engine.ActiveScene == scene && ScreenManager.Started, 25);
+        WaitForScene(scene);
         // The gun is ready to fire after its first cooldown.
         Do("wait 0.6");
     }

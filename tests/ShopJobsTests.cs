@@ -36,12 +36,6 @@ public class ShopJobsTests
         Assert.True(Shows("BagConfirmPanel"));
     }
 
-    static void WaitForScene(string scene)
-    {
-        for (int i = 0; i < 60 && !(Engine.ActiveScene == scene && ScreenManager.Started); i++) Do("wait 0.5");
-        Assert.Equal(scene, Engine.ActiveScene);
-    }
-
     // Job 14
     [Fact]
     public void EnergyIsBoughtOnItsPanelAndRefilledOnePerRefillTime()
