@@ -150,7 +150,13 @@ namespace UnityEngine
         /// <summary>Moves the bodies, then sends OnCollisionEnter once to both sides of each new contact.</summary>
         internal static void Step(float dt)
         {
-            foreach (Collider c in colliders.ToArray()) Move(c.GetComponent<Rigidbody>(), dt);
+            // Each body moves once, however many colliders it carries.
+            var bodies = new HashSet<Rigidbody>();
+            foreach (Collider c in colliders.ToArray())
+            {
+                Rigidbody body = c.GetComponent<Rigidbody>();
+                if (body != null && bodies.Add(body)) Move(body, dt);
+            }
             var now = new HashSet<(Collider, Collider)>();
             var live = colliders.FindAll(Live);
             foreach (Collider a in live)
