@@ -20,8 +20,8 @@ namespace AdNetwork
 
     public static class Interstitial
     {
-        /// <summary>Whether the network has an ad to give; tests turn it off ("no fill").</summary>
-        public static bool fill = true;
+        /// <summary>Whether the network has an ad to give; EMPTY_AD_NETWORKS or a test turns it off ("no fill").</summary>
+        public static bool fill = !Engine.AdsEmpty("interstitial");
 
         static bool loaded;
 

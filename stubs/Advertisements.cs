@@ -18,8 +18,8 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        /// <summary>Whether the ad network has a video to give; tests turn it off.</summary>
-        public static bool available = true;
+        /// <summary>Whether the ad network has a video to give; EMPTY_AD_NETWORKS or a test turns it off.</summary>
+        public static bool available = !Engine.AdsEmpty("unityads");
 
         static bool initialized;
 

@@ -54,6 +54,13 @@ namespace UnityEngine
 
         public static void Log(string line) { Output?.Invoke(line); }
 
+        /// <summary>Whether EMPTY_AD_NETWORKS (e.g. "unityads,vungle,interstitial") names this network.</summary>
+        internal static bool AdsEmpty(string network)
+        {
+            string empty = Environment.GetEnvironmentVariable("EMPTY_AD_NETWORKS") ?? "";
+            return Array.IndexOf(empty.ToLowerInvariant().Split(','), network) >= 0;
+        }
+
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 
         /// <summary>Reads the saved preferences and loads the first scene.</summary>

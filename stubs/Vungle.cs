@@ -5,8 +5,8 @@ using UnityEngine;
 
 public static class Vungle
 {
-    /// <summary>Whether the ad network has a video to give; tests turn it off.</summary>
-    public static bool available = true;
+    /// <summary>Whether the ad network has a video to give; EMPTY_AD_NETWORKS or a test turns it off.</summary>
+    public static bool available = !Engine.AdsEmpty("vungle");
 
     static bool initialized;
 
