@@ -136,8 +136,9 @@ public static class GameScene
         GameObject noCartridge = Kit.Panel(canvas, "NoCartridgePopup");
         Kit.Label(noCartridge, "Text", "NO CARTRIDGES LEFT");
         Kit.Trans(noCartridge, tm, "GetCartridgesButton");
-        Kit.Trans(noCartridge, tm, "GetCartridgesButton1");
         Kit.Trans(noCartridge, tm, "InactiveButtonGamePlay", new[] { noCartridge });
+        // The bag: cartridges from the stock (or bought there) go in, and BagNextButton resumes play.
+        Kit.Trans(noCartridge, tm, "InactiveButton1", new[] { noCartridge });
 
         if (waveMode)
             BuildWaves(canvas, tm, player, hunt);
@@ -145,9 +146,10 @@ public static class GameScene
             BuildStates(canvas, tm, player);
 
         SharedPanels.Build(canvas, tm, hunt);
-        // Opened from play, the bag shop is left by buying a bag (its Escape is turned off there):
-        // a Back would leave the HUD stopped.
+        // Opened from play, the bag shop is left by buying a bag (its Escape is turned off there)
+        // and the bag by BagNextButton: a Back to the HUD would leave it stopped.
         canvas.transform.Find("BagPurchasePanel/BackButton").gameObject.SetActive(false);
+        canvas.transform.Find("BagConfirmPanel/BackButton").gameObject.SetActive(false);
     }
 
     /// <summary>One gun with its placeholders; firing position on the camera's line of sight.</summary>
@@ -303,6 +305,7 @@ public static class GameScene
         Kit.Label(locked, "Text", "THIS WAVE IS LOCKED");
         Kit.Add<Deactivator>(locked, d => d.lifeTime = 2);
         Kit.Trans(selectWave, tm, "HuntButton", new[] { hunt });
+        Kit.Trans(selectWave, tm, "BackButton");
 
         // Season completed: coin text at child 1 / 2 / 0, the doubled-coins note last.
         GameObject completed = Kit.Panel(canvas, "SeasonCompletedMessage", false, false);
@@ -385,6 +388,7 @@ public static class GameScene
             unlocking.buttons[i] = button;
         }
         Kit.Btn(selectInfinity, "PlayButton", () => player.ProcessStates());
+        Kit.Trans(selectInfinity, tm, "BackButton");
 
         player.stateCompletedMessage = Message(canvas, "StateCompletedMessage", "STATE COMPLETED", selectInfinity);
     }

@@ -100,7 +100,7 @@ public static class SharedPanels
         Kit.Add<ShopBag>(pages, s => { s.bags = shopBags; s.buttons = buyButtons; s.nextBagButton = nextBag; s.prevBagButton = previousBag; s.bagNextButton = purchaseNext; });
         Kit.Trans(shop, tm, "BackButton");
 
-        // Bag: fill it from the stock and upgrade it (BagManager for coins, BagUpgrade by level).
+        // Bag: fill it from the stock and upgrade it for coins (BagManager).
         GameObject bag = Kit.Panel(canvas, "BagConfirmPanel");
         Coins(bag);
         Monitor(bag, "StockText", "BulletStock");
@@ -123,9 +123,6 @@ public static class SharedPanels
             costs[i] = Kit.Label(look, "Price " + prices[i], prices[i], false).gameObject;
         }
         GameObject upgrade = Kit.Trans(bag, tm, "BagUpgradeButton", new[] { bag });
-        GameObject levelUp = Kit.Btn(bag, "UpgradeBagButton", null);
-        BagUpgrade bagUpgrade = Kit.Add<BagUpgrade>(levelUp, u => { u.maximumLevel = 3; u.data = "BagLevel"; u.others = others; u.levels = bars; u.coins = costs; u.bags = bags; });
-        levelUp.GetComponent<Button>().onClick.AddListener(() => bagUpgrade.UpgradeBag());
         GameObject addCartridge = Kit.Trans(bag, tm, "Bag1UpButton", new[] { bag });
         BagPointerHandler bagHandler = Kit.Add<BagPointerHandler>(addCartridge);
         Kit.Hold(addCartridge, () => bagHandler.OnPointerDown(addCartridge), () => bagHandler.OnPointerUp(addCartridge));

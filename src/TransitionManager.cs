@@ -1848,7 +1848,7 @@ public class TransitionManager : MonoBehaviour
                 string temp11 = ScreenManager.Instance.CurrentScreen;
                 GameObject goGetCartridgesMessage4 = ScreenManager.SetActive("Canvas", "BagConfirmPanel");
                 goGetCartridgesMessage4.SetActive(true);
-                goGetCartridgesMessage4.GetComponent<Escape>().goBackPanel = temp11;
+                goGetCartridgesMessage4.GetComponent<Escape>().goBackPanel = temp11 == "GamePlay" ? "HudPanel" : temp11;
                 break;
             case "ProceedButton":
                 // The Deactivator component is enabled before Activate is called on it.

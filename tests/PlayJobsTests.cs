@@ -306,21 +306,29 @@ public class ShootingTests
 public class ReloadTests
 {
     [Fact]
-    public void AnEmptyBagLeadsThroughTheBagShopBackToPlay()
+    public void AnEmptyBagIsFilledFromPlayAndTheHuntGoesOn()
     {
-        Hunt.Into("WaveMode", ("WaveIndex", 0), ("Bag", 2), ("TOTAL_COIN_KEY", 1000));
+        Hunt.Into("WaveMode", ("WaveIndex", 0), ("Bag", 2), ("BagCapacity", 7), ("TOTAL_COIN_KEY", 1000));
         Do("key F", "wait 0.6", "key F", "wait 2");
         Assert.Contains("[NoCartridgePopup]", Screen());
         Assert.False(ScreenManager.Started);
-        Do("click InactiveButtonGamePlay", "wait 0.1");
-        Assert.Contains("[BagPurchasePanel]", Screen());
-        Assert.Null(Find("BagPurchasePanel/BackButton"));
-        Do("click Bag1BuyButton", "wait 0.1");
-        Assert.Equal(900, Int("TOTAL_COIN_KEY"));
+        Do("click InactiveButton1", "wait 0.1");
+        Assert.Null(Find("BagConfirmPanel/BackButton"));
+        Do("click Bag1UpButton", "click GetCartridgesButton1", "click BulletPurchasedUpButton", "click BulletPurchasedUpButton", "click BulletPurchasedConfirmButton");
+        Do("click CartrigdesPurchasedPopup/InactiveButton", "click BackButton", "click Bag1UpButton", "click Bag1UpButton", "wait 0.1");
+        Assert.Contains("BagText: 2 / 7", Screen());
+        Do("click BagNextButton", "wait 1.5");
         Assert.True(ScreenManager.Started);
-        Do("wait 1.5");
-        Assert.Equal("2 / 5", Hunt.Hud("BulletText"));
+        Assert.Equal("2 / 0", Hunt.Hud("BulletText"));
         Assert.NotNull(Find("HudPanel/FireButton"));
+
+        Do("key F", "wait 0.6", "key F", "wait 2");
+        Do("click InactiveButtonGamePlay", "wait 0.1");
+        Assert.Null(Find("BagPurchasePanel/BackButton"));
+        Do("click Bag1BuyButton", "wait 1.5");
+        Assert.Equal(890, Int("TOTAL_COIN_KEY"));
+        Assert.True(ScreenManager.Started);
+        Assert.Equal("2 / 5", Hunt.Hud("BulletText"));
         Assert.NotNull(Find("HudPanel/PauseButton"));
     }
 

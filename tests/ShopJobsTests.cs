@@ -217,8 +217,7 @@ public class ShopJobsTests
         Assert.Equal(0, Coins());
         Assert.Contains("BagText: 8 / 15", Screen());
         Assert.Contains("LevelText: 1 / 4", Screen());
-        Do("click UpgradeBagButton", "click UpgradeBagButton");
-        Assert.Equal(20, Int("BagCapacity"));
+        Assert.Null(Find("UpgradeBagButton"));
         Do("click BagNextButton");
         Assert.True(Shows("SelectWavePanel"));
     }
