@@ -430,12 +430,10 @@ namespace UnityEngine
         {
             GameObject go = new GameObject(src.name);
             go.tag = src.tag;
-            go.layer = src.layer;
             go.active = src.active;
             if (parent != null) go.transform.SetParent(parent, false);
             go.transform.localPosition = src.transform.localPosition;
             go.transform.localRotation = src.transform.localRotation;
-            go.transform.localScale = src.transform.localScale;
             map[src] = go;
             map[src.transform] = go.transform;
             foreach (Component c in src.components)
@@ -483,12 +481,8 @@ namespace UnityEngine
         static float scale = 1f;
 
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static int frameCount { get; private set; }
-        public static float fixedDeltaTime = 0.02f;
 
         public static float timeScale
         {
@@ -499,8 +493,6 @@ namespace UnityEngine
         internal static void Advance(float dt)
         {
             frameCount++;
-            unscaledDeltaTime = dt;
-            unscaledTime += dt;
             deltaTime = dt * scale;
             time += deltaTime;
         }
@@ -508,7 +500,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             scale = 1f;
-            deltaTime = unscaledDeltaTime = time = unscaledTime = 0;
+            deltaTime = time = 0;
             frameCount = 0;
         }
     }
@@ -540,11 +532,9 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Engine.Log(message == null ? "Null" : message.ToString()); }
-        public static void LogWarning(object message) { Engine.Log("Warning: " + message); }
         public static void LogError(object message) { Engine.Log("Error: " + message); }
         public static void LogException(Exception e) { Engine.Log("Exception: " + e.GetType().Name + ": " + e.Message + " " + FirstFrame(e)); }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 
         static string FirstFrame(Exception e)
         {
@@ -574,27 +564,22 @@ namespace UnityEngine
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { return values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
         public static void SetInt(string key, int value) { values[key] = value; }
-        public static float GetFloat(string key, float defaultValue = 0f) { return values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
-        public static void SetFloat(string key, float value) { values[key] = value; }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
         public static void SetString(string key, string value) { values[key] = value; }
         public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteKey(string key) { values.Remove(key); }
         public static void DeleteAll() { values.Clear(); }
 
         public static void Save()
         {
             var ints = new Dictionary<string, int>();
-            var floats = new Dictionary<string, float>();
             var strings = new Dictionary<string, string>();
             foreach (var kv in values)
             {
                 if (kv.Value is int i) ints[kv.Key] = i;
-                else if (kv.Value is float f) floats[kv.Key] = f;
                 else strings[kv.Key] = (string)kv.Value;
             }
-            var data = new Dictionary<string, object> { { "ints", ints }, { "floats", floats }, { "strings", strings } };
+            var data = new Dictionary<string, object> { { "ints", ints }, { "strings", strings } };
             File.WriteAllText(FilePath, JsonSerializer.Serialize(data));
         }
 
@@ -604,7 +589,6 @@ namespace UnityEngine
             if (!File.Exists(FilePath)) return;
             using JsonDocument doc = JsonDocument.Parse(File.ReadAllText(FilePath));
             foreach (JsonProperty p in doc.RootElement.GetProperty("ints").EnumerateObject()) values[p.Name] = p.Value.GetInt32();
-            foreach (JsonProperty p in doc.RootElement.GetProperty("floats").EnumerateObject()) values[p.Name] = p.Value.GetSingle();
             foreach (JsonProperty p in doc.RootElement.GetProperty("strings").EnumerateObject()) values[p.Name] = p.Value.GetString();
         }
 
@@ -640,7 +624,6 @@ namespace UnityEngine
 
         public bool allowSceneActivation = true;
         public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1f : 0.9f; } }
     }
 
     public static class SleepTimeout

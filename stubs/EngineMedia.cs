@@ -27,11 +27,6 @@ namespace UnityEngine
         }
     }
 
-    public class Light : Behaviour
-    {
-        public float intensity = 1f;
-    }
-
     public static class AudioListener
     {
         public static float volume = 1f;
@@ -51,14 +46,8 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f;
-        public bool loop;
-        public bool playOnAwake = true;
-        float playingUntil = -1f;
 
-        public bool isPlaying { get { return clip != null && Time.time < playingUntil; } }
-        public void Play() { playingUntil = Time.time + (clip == null ? 0 : clip.length); }
-        public void Stop() { playingUntil = -1f; }
+        public void Play() { }
     }
 
     public class AnimationClip : Object
@@ -106,15 +95,6 @@ namespace UnityEngine
             foreach (var p in playing)
                 if (p.name == name && Time.time >= p.start && Time.time < p.end) return true;
             return false;
-        }
-
-        public bool isPlaying
-        {
-            get
-            {
-                foreach (var p in playing) if (Time.time < p.end) return true;
-                return false;
-            }
         }
     }
 

@@ -54,8 +54,6 @@ namespace UnityEngine
         }
     }
 
-    public enum Space { World, Self }
-
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
@@ -63,7 +61,6 @@ namespace UnityEngine
         internal bool kept;
         internal bool asset;
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
 
@@ -177,16 +174,12 @@ namespace UnityEngine
             return found;
         }
 
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             var list = new List<GameObject>();
             Engine.WalkScene(g => { if (g.tag == tag && g.activeInHierarchy) list.Add(g); });
             return list.ToArray();
         }
-
-        public bool CompareTag(string t) { return tag == t; }
     }
 
     public class Component : Object
@@ -197,12 +190,9 @@ namespace UnityEngine
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
         public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
-        public T[] GetComponents<T>() where T : class { return gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>() where T : class { return gameObject.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) where T : class { return gameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : class { return gameObject.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() where T : class { return gameObject.GetComponentInParent<T>(); }
-        public bool CompareTag(string t) { return gameObject.tag == t; }
     }
 
     public class Transform : Component, IEnumerable
@@ -211,7 +201,6 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
         Vector3 local = Vector3.zero;
         Quaternion localRot = Quaternion.identity;
-        public Vector3 localScale = Vector3.one;
 
         public Transform parent
         {
@@ -241,7 +230,6 @@ namespace UnityEngine
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
-        public int GetSiblingIndex() { return parentTransform == null ? 0 : parentTransform.children.IndexOf(this); }
 
         /// <summary>A direct child by name; "a/b" goes down one level per part.</summary>
         public Transform Find(string path)
@@ -270,7 +258,6 @@ namespace UnityEngine
 
         public Vector3 localPosition { get { return local; } set { local = value; } }
         public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
-        public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
 
         public Vector3 position
         {
@@ -289,16 +276,8 @@ namespace UnityEngine
         public Vector3 right { get { return rotation * Vector3.right; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
 
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-        public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
-
-        public void Rotate(Vector3 eulers, Space relativeTo)
-        {
-            if (relativeTo == Space.Self) localRot = localRot * Quaternion.Euler(eulers);
-            else rotation = Quaternion.Euler(eulers) * rotation;
-        }
-
-        public void Translate(Vector3 delta) { position += rotation * delta; }
+        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
+        public void Rotate(Vector3 eulers) { localRot = localRot * Quaternion.Euler(eulers); }
 
         public void LookAt(Transform target) { LookAt(target.position); }
         public void LookAt(Vector3 worldPosition)
@@ -306,9 +285,6 @@ namespace UnityEngine
             Vector3 d = worldPosition - position;
             if (d.sqrMagnitude > 1e-10f) rotation = Quaternion.LookRotation(d, Vector3.up);
         }
-
-        public Vector3 TransformPoint(Vector3 p) { return position + rotation * p; }
-        public Vector3 InverseTransformPoint(Vector3 p) { return Quaternion.Inverse(rotation) * (p - position); }
     }
 
     public class RectTransform : Transform
@@ -362,7 +338,6 @@ namespace UnityEngine
 
         public void CancelInvoke() { Engine.invokes.RemoveAll(p => p.owner == (object)this); }
         public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(p => p.owner == (object)this && p.method.Name == methodName); }
-        public bool IsInvoking(string methodName) { return Engine.invokes.Exists(p => p.owner == (object)this && p.method.Name == methodName); }
 
         /// <summary>Runs the routine up to its first yield now, then once a frame as its yields allow.</summary>
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -378,7 +353,5 @@ namespace UnityEngine
             Engine.Resume(this, c);
             return c;
         }
-
-        public void StopAllCoroutines() { coroutines.Clear(); }
     }
 }

@@ -11,13 +11,11 @@ namespace UnityEngine
         public bool isKinematic;
         public bool useGravity = true;
         public Vector3 velocity;
-        public float mass = 1f;
     }
 
     public abstract class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
         public Vector3 center;
         internal Vector3 lastCenter;
 
@@ -95,12 +93,10 @@ namespace UnityEngine
         public Collider collider { get; }
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
-        public Rigidbody rigidbody { get { return collider.GetComponentInParent<Rigidbody>(); } }
     }
 
     public static class Physics
     {
-        public const int IgnoreRaycastLayer = 2;
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
         static readonly List<Collider> colliders = new List<Collider>();
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
@@ -123,7 +119,7 @@ namespace UnityEngine
 
         static bool Live(Collider c) { return c.enabled && !c.destroyed && c.gameObject.activeInHierarchy; }
 
-        /// <summary>The nearest collider on the ray, skipping the Ignore Raycast layer.</summary>
+        /// <summary>The nearest collider on the ray.</summary>
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
         {
             hitInfo = new RaycastHit();
@@ -131,7 +127,7 @@ namespace UnityEngine
             float best = float.MaxValue;
             foreach (Collider c in colliders)
             {
-                if (!Live(c) || c.isTrigger || c.gameObject.layer == IgnoreRaycastLayer) continue;
+                if (!Live(c)) continue;
                 float t = c.Cast(origin, dir, 0);
                 if (t >= 0 && t <= maxDistance && t < best)
                 {
