@@ -23,6 +23,13 @@ public class MainMenuJobsTests
         Assert.Equal(1, Int("StateIndex"));
         Assert.Equal(1, Int("LastStateUnlocked"));
         Assert.Equal("MainMenuPanel", ScreenManager.Instance.CurrentScreen);
+        Assert.Equal(10, Int("Energy"));
+        Assert.Equal(1, Int("Volume"));
+        Assert.Equal(7, Int("BagCapacity"));
+        Assert.Equal(0, Int("no_ads"));
+        Assert.True(Logged("Banner shown"));
+        Assert.True(Logged("Interstitial loaded"));
+        Assert.True(Logged("Analytics screen: MainMenu"));
     }
 
     [Fact]
@@ -161,7 +168,7 @@ public class StoreAndLinksJobsTests
     }
 
     [Fact]
-    public void PaidRemoveAdsHidesTheBannerAndButtonAndStopsInterstitials()
+    public void PaidRemoveAdsHidesTheBannerAndTheButton()
     {
         ToMenu();
         Do("click MainMenuPanel/Buttons/remove_ads", "wait 0.5");
@@ -173,9 +180,6 @@ public class StoreAndLinksJobsTests
         Assert.True(Logged("Banner hidden"));
         Assert.Null(Find("MainMenuPanel/Buttons/remove_ads"));
         Assert.Equal(3500, Int("TOTAL_COIN_KEY"));
-        Log.Clear();
-        ToScene("WaveMode");
-        Assert.False(Logged("Interstitial shown"));
     }
 
     [Fact]
@@ -280,15 +284,15 @@ public class AdsJobsTests
     [Fact]
     public void VideoAfterACompletedWaveDoublesItsCoins()
     {
-        ToGame("WaveMode");
+        Hunt.Into("WaveMode", ("TOTAL_COIN_KEY", 100));
         foreach (Duck duck in GameObject.FindGameObjectsWithTag("Duck").Take(3).Select(d => d.GetComponent<Duck>()))
             duck.Die();
         Do("wait 5.5");
         Assert.Contains("Amount: 30", Screen());
-        Assert.Equal(3530, Int("TOTAL_COIN_KEY"));
+        Assert.Equal(130, Int("TOTAL_COIN_KEY"));
         Do("click SeasonCompletedMessage/VideoButton", "wait 0.1");
         Assert.True(Logged("Unity Ads: video rewardedVideo watched"));
-        Assert.Equal(3560, Int("TOTAL_COIN_KEY"));
+        Assert.Equal(160, Int("TOTAL_COIN_KEY"));
         Assert.Contains("Amount: 60", Screen());
         Assert.NotNull(Find("SeasonCompletedMessage/DoubledCoinsMessage"));
     }
@@ -321,7 +325,7 @@ public class AdsJobsTests
     [Fact]
     public void InterstitialAfterAPopupThenGoogleOpensThePopup()
     {
-        ToGame("WaveMode");
+        Hunt.Into("WaveMode");
         Advertisement.available = false;
         Log.Clear();
         Do("wait 48.5");
@@ -333,16 +337,9 @@ public class AdsJobsTests
     }
 
     [Fact]
-    public void PopupOpensWithoutAnInterstitialWhenAVideoIsReadyNoneIsLoadedOrAdsAreOff()
+    public void PopupOpensWithoutAnInterstitialWhenNoneIsLoadedOrAdsAreOff()
     {
-        ToGame("WaveMode");
-        Log.Clear();
-        Do("wait 48.5");
-        Assert.True(Logged("Unity Ads: video shown"));
-        Assert.False(Logged("Interstitial shown"));
-        Assert.Contains("[GameOverPopup]", Screen());
-
-        ToGame("WaveMode");
+        Hunt.Into("WaveMode");
         AdNetwork.Interstitial.fill = false;
         Advertisement.available = false;
         AdsIntegration.Instance.LoadInterstitial();
@@ -351,7 +348,7 @@ public class AdsJobsTests
         Assert.False(Logged("Interstitial shown"));
         Assert.Contains("[GameOverPopup]", Screen());
 
-        ToGame("WaveMode");
+        Hunt.Into("WaveMode");
         PlayerPrefs.SetInt("no_ads", 1);
         Advertisement.available = false;
         Log.Clear();

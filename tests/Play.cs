@@ -55,18 +55,6 @@ public static class Play
         PlayerPrefs.SetInt("TOTAL_COIN_KEY", coins);
     }
 
-    /// <summary>
-    /// From the menu into a game scene with weapon 0 or 1, by the test key L: the slide, the
-    /// interstitial and the loading bar, until the scene is playing.
-    /// </summary>
-    public static void ToGame(string scene, int weapon = 0, int coins = 3500)
-    {
-        ToMenu(coins);
-        PlayerPrefs.SetInt("WeaponIndex", weapon);
-        PlayerPrefs.SetInt("Bag", 1000);
-        ToScene(scene);
-    }
-
     /// <summary>Key L from the menu with SceneName set, until the scene is playing.</summary>
     public static void ToScene(string scene)
     {

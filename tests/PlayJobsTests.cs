@@ -118,11 +118,15 @@ public class WavePlayTests
     {
         Hunt.Into("WaveMode", ("WaveIndex", 0), ("TOTAL_COIN_KEY", 100));
         Hunt.Kill(1);
+        Log.Clear();
         Do("wait 46");
         Assert.Contains("TIME IS UP", Screen());
         Assert.Equal("00 : 00", Hunt.Hud("TimeText"));
         Do("wait 2.5");
         Assert.Contains("[GameOverPopup]", Screen());
+        // A video ready takes the interstitial's place.
+        Assert.True(Logged("Unity Ads: video shown"));
+        Assert.False(Logged("Interstitial shown"));
         Assert.Equal(100, Int("TOTAL_COIN_KEY"));
         Assert.Equal(0, Int("LastLevelUnlocked"));
     }

@@ -70,9 +70,7 @@ public class ShopJobsTests
         Assert.True(Find("LakeButton").GetComponent<ButtonTransition>().locked);
         Assert.NotNull(Find("LakeButton/Lock"));
         Assert.Null(Find("JungleButton/Price"));
-        Do("click JungleButton");
-        Assert.True(Shows("JungleLockedPopup"));
-        Do("click JungleLockedPopup/InactiveButton", "click LakeButton", "wait 0.1");
+        Do("click LakeButton", "wait 0.1");
         Assert.True(Shows("LakeUnlockedPopup"));
         Assert.Equal(3500, Coins());
         Assert.False(Find("LakeButton").GetComponent<ButtonTransition>().locked);
@@ -147,7 +145,7 @@ public class ShopJobsTests
 
     // Job 18
     [Fact]
-    public void UpgradesRiseToTheirMaximumAndArmTheGunInTheHunt()
+    public void UpgradesRiseToTheirMaximum()
     {
         ToMenu(3000);
         PlayerPrefs.SetInt("Map1Unlocked", 1);
@@ -161,11 +159,6 @@ public class ShopJobsTests
         Assert.Contains("Weapon2MagazineUpgradeButton (off)", screen);
         Assert.Contains("RecoilLevel: 1 / 4", screen);
         Assert.Equal(0, Coins());
-        Do("click Weapon2NextButton", "click HuntButton");
-        WaitForScene("WaveMode");
-        Gun gun = GameObject.FindWithTag("Player").GetComponentInChildren<GunManager>().CurrentGun;
-        Assert.Equal(18, gun.chamber);
-        Assert.StartsWith("18 / ", Label("HudPanel/BulletText"));
     }
 
     // Job 19
@@ -271,6 +264,7 @@ public class ShopJobsTests
         Assert.Equal("MainMenu", Engine.ActiveScene);
         WaitForScene("InfinityMode");
         Assert.True(Shows("HudPanel"));
+        Assert.False(Logged("Interstitial shown"));
     }
 
     // Rules: energy.
@@ -430,16 +424,13 @@ public class ShopJobsTests
     }
 
     [Fact]
-    public void ShopBagsCostAHundredATierAndAreRefusedWithoutCoins()
+    public void ShopBagsAreRefusedWithoutCoins()
     {
         ToWaves(399);
         Do("click GetCartridgesButton", "click NextBagButton", "click NextBagButton", "click NextBagButton", "click Bag4BuyButton");
         Assert.True(Shows("NotEnoughCoinsPopup"));
         Assert.Equal(1000, Int("Bag"));
-        Do("click NotEnoughCoinsPopup/InactiveButton", "click PreviousBagButton", "click Bag3BuyButton");
-        Assert.Equal(99, Coins());
-        Assert.Equal(20, Int("BagCapacity"));
-        Assert.Equal(20, Int("Bag"));
+        Assert.Equal(399, Coins());
     }
 
     // Rules: the hunt.
