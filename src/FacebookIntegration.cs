@@ -2,24 +2,21 @@ using UnityEngine;
 
 public class FacebookIntegration : MonoBehaviour
 {
-    public static FacebookIntegration Instance = null;
-    public string facebookPage;
+	public static FacebookIntegration Instance = null;
+	public string facebookPage;
 
-    void Awake()
-    {
-        if (Instance)
-        {
-            Destroy(gameObject);
-        }
-        else
-        {
-            DontDestroyOnLoad(gameObject);
-            Instance = this;
-        }
-    }
+	private void Awake ()
+	{
+		if (Instance) {
+			Destroy (gameObject);
+		} else {
+			DontDestroyOnLoad (gameObject);
+			Instance = this;
+		}
+	}
 
-    public void OpenFacebook()
-    {
-        Application.OpenURL(facebookPage);
-    }
+	public void OpenFacebook ()
+	{
+		Application.OpenURL (facebookPage);
+	}
 }

@@ -7,33 +7,30 @@ using UnityEngine.Advertisements;
 /// </summary>
 public class VungleAdsIntegration : MonoBehaviour
 {
-    public static VungleAdsIntegration Instance = null;
-    public string appID;
+	public static VungleAdsIntegration Instance = null;
+	public string appID;
 
-    void Awake()
-    {
-        if (Instance)
-        {
-            Destroy(gameObject);
-        }
-        else
-        {
-            DontDestroyOnLoad(gameObject);
-            Instance = this;
-            Vungle.init(appID);
-            Vungle.onAdFinishedEvent += Vungle_onAdFinishedEvent;
-        }
-    }
+	private void Awake ()
+	{
+		if (Instance) {
+			Destroy (gameObject);
+		} else {
+			DontDestroyOnLoad (gameObject);
+			Instance = this;
+			Vungle.init (appID);
+			Vungle.onAdFinishedEvent += Vungle_onAdFinishedEvent;
+		}
+	}
 
-    public void ShowVideoAd(int videoCode)
-    {
-        PlayerPrefs.SetInt("VideoCode", videoCode);
-        Vungle.playAd();
-    }
+	public void ShowVideoAd (int videoCode)
+	{
+		PlayerPrefs.SetInt ("VideoCode", videoCode);
+		Vungle.playAd ();
+	}
 
-    void Vungle_onAdFinishedEvent(bool completedView)
-    {
-        if (completedView)
-            VideoAdsIntegration.Instance.HandleShowResult(ShowResult.Finished);
-    }
+	void Vungle_onAdFinishedEvent (bool completedView)
+	{
+		if (completedView)
+			VideoAdsIntegration.Instance.HandleShowResult (ShowResult.Finished);
+	}
 }
