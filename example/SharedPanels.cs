@@ -108,17 +108,13 @@ public static class SharedPanels
         Text levelText = Kit.Label(bag, "LevelText");
         Text capacityText = Kit.Label(bag, "CapacityText");
         GameObject look = Kit.Obj("BagLook", bag);
-        GameObject smallBag = Kit.Obj("Bag 7", look);
-        Kit.Add<Bag>(smallBag, b => b.capacity = 7);
-        GameObject[] others = { smallBag, Kit.Label(look, "Price 600", "600").gameObject };
+        GameObject[] others = { Kit.Obj("Bag 7", look), Kit.Label(look, "Price 600", "600").gameObject };
         int[] capacities = { 15, 20, 50, 100 };
         string[] prices = { "900", "1500", "2000", "MAX" };
         GameObject[] bags = new GameObject[4], bars = new GameObject[4], costs = new GameObject[4];
         for (int i = 0; i < 4; i++)
         {
-            int capacity = capacities[i];
-            bags[i] = Kit.Obj("Bag " + capacity, look, false);
-            Kit.Add<Bag>(bags[i], b => b.capacity = capacity);
+            bags[i] = Kit.Obj("Bag " + capacities[i], look, false);
             bars[i] = Kit.Obj("Bar " + (i + 1), look, false);
             costs[i] = Kit.Label(look, "Price " + prices[i], prices[i], false).gameObject;
         }
