@@ -54,7 +54,7 @@ public static class Kit
         GameObject go = Obj(name, parent, active);
         Add<Image>(go);
         Button b = Add<Button>(go);
-        if (onClick != null) b.onClick.AddListener(() => onClick());
+        b.onClick.AddListener(() => onClick());
         return go;
     }
 
