@@ -14,6 +14,8 @@ public class Deactivator : MonoBehaviour
 	void Start()
     {
         Invoke("Deactivate", lifeTime);
+        // A first Activate is served by this timer, so Update does not schedule a second one.
+        update = false;
     }
 
     void Update()

@@ -77,8 +77,8 @@ public class Gun : MonoBehaviour
     public GameObject specialCam;
     bool prediction;
     /// <summary>
-    /// Follow shot phase: 1 while slow motion eases back, 2 while tracking the bullet to the
-    /// target.
+    /// Follow shot phase: 0 until Stage1 fires, 1 while slow motion eases back, 2 while tracking
+    /// the bullet to the target.
     /// </summary>
     int status;
     GameObject source, target;
@@ -188,9 +188,17 @@ public class Gun : MonoBehaviour
 
         if (prediction)
         {
-            // If the bullet or target is destroyed mid follow shot, the follow shot never exits
-            // and the special cam stays on.
-            if (source == null || this.target == null) return;
+            // Once Stage1 has fired, a follow shot with no locked duck or with its bullet gone
+            // ends here at full speed.
+            if (source == null || this.target == null)
+            {
+                if (status != 0)
+                {
+                    Time.timeScale = 1;
+                    ExitPrediction();
+                }
+                return;
+            }
             if(status == 1)
             {
                 // Stage1 drops timeScale to 0.001; this eases it toward 1, and deltaTime is scaled
@@ -264,6 +272,7 @@ public class Gun : MonoBehaviour
     public void ExitPrediction()
     {
         prediction = false;
+        status = 0;
         specialCam.SetActive(false);
         // Expects child 2 of the gun's parent to be the camera's home position.
         specialCam.transform.parent = transform.parent;
@@ -309,11 +318,11 @@ public class Gun : MonoBehaviour
     //Firing Method Using Animation and Particle Effects
     public void Fire()
     {
-        // Kill count before the shot; MultiKill compares it after the bullet has had time to
-        // travel.
-        PlayerPrefs.SetInt("PreKill", Variable.Killed);
         if (canFire && ammo > 0 && !anim.IsPlaying(reloadAnim.name))
         {
+            // Kill count before the shot; MultiKill compares it after the bullet has had time to
+            // travel.
+            PlayerPrefs.SetInt("PreKill", Variable.Killed);
             if (fireEffect) Instantiate(fireEffect, firingPosition.position, firingPosition.rotation);
             anim.Play(fireAnim.name);
             audi.clip = fireAudio;

@@ -89,6 +89,8 @@ public class LeaderboardIntegration : MonoBehaviour
 
 	private void GPGManager_authenticationSucceededEvent (string obj)
 	{
+		// The score is submitted before it is stored as the best, so Update only submits a higher one.
+		PlayGameServices.submitScore (leaderboardID, PlayerPrefs.GetInt (scoreData), string.Empty);
 		PlayerPrefs.SetInt (leaderboardID, PlayerPrefs.GetInt (scoreData));
 		PlayerPrefs.Save ();
 	}

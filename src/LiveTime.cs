@@ -31,9 +31,9 @@ public class LiveTime : MonoBehaviour
 
         DateTime now = DateTime.Now;
 
-        // Time holds DateTime.ToBinary of the moment the next refill was due. Convert.ToInt64
-        // throws if the string is not numeric.
-        Int64 temp = Convert.ToInt64(PlayerPrefs.GetString("Time"));
+        // Time holds DateTime.ToBinary of the moment the running refill period began. A first
+        // start has none saved and counts as a long absence.
+        Int64 temp = Convert.ToInt64(PlayerPrefs.GetString("Time", "0"));
 
         DateTime past = DateTime.FromBinary(temp);
 
@@ -62,7 +62,7 @@ public class LiveTime : MonoBehaviour
         else
         {
             PlayerPrefs.SetInt("Energy", finalValue);
-            elapsed -= (float)((secondsElapsed - (int)secondsElapsed) * 60);
+            elapsed -= (float)(secondsElapsed % refillTime);
         }
 
         if (PlayerPrefs.GetInt("Energy") <= 0)
@@ -100,14 +100,14 @@ public class LiveTime : MonoBehaviour
 
 
     /// <summary>
-    /// Saves when the running countdown would finish, not the quit time.
+    /// Saves when the running refill period began, not the quit time.
     /// </summary>
     void SaveTime()
     {
         DateTime now = DateTime.Now;
-        DateTime later = now.AddSeconds(refillTime - elapsed);
+        DateTime began = now.AddSeconds(elapsed - refillTime);
 
-        PlayerPrefs.SetString("Time", later.ToBinary().ToString());
+        PlayerPrefs.SetString("Time", began.ToBinary().ToString());
     }
 
     public static LiveTime Instance = null;

@@ -533,7 +533,8 @@ public class Player : MonoBehaviour
         // The wave after the highest unlocked index is started, not the one after the finished
         // wave. For example, with LastLevelUnlocked 4 after finishing index 4, maxLevel becomes 5
         // and "StartWave6" starts wave index 5. When replaying an earlier wave, the highest
-        // unlocked wave starts instead.
+        // unlocked wave starts instead. WaveIndex follows it, so its end counts as that wave's.
+        PlayerPrefs.SetInt("WaveIndex", maxLevel);
         Invoke("StartWave" + (maxLevel + 1), 0);
     }
 

@@ -532,9 +532,7 @@ public class TransitionManager : MonoBehaviour
                 if (PlayerPrefs.GetString("SceneName") == "WaveMode")
                 {
                     GameObject gameObject = ScreenManager.SetActive("Canvas", "SelectWavePanel");
-                    // The back panel is SelectWeapon1Panel here as well, even though the player
-                    // chose weapon 2.
-                    gameObject.GetComponent<Escape>().goBackPanel = "SelectWeapon1Panel";
+                    gameObject.GetComponent<Escape>().goBackPanel = "SelectWeapon2Panel";
                     gameObject.GetComponent<WaveUnlocking>().Reload();
                 }
                 else

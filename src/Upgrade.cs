@@ -45,6 +45,7 @@ public class Upgrade : MonoBehaviour
             transform.Find("Image").gameObject.SetActive(false);
         }
         PlayerPrefs.SetInt(data, currentLevel);
-        levels[currentLevel - 1].SetActive(true);
+        if (levels.Length > 0)
+            levels[currentLevel - 1].SetActive(true);
     }
 }

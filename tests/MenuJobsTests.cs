@@ -30,6 +30,7 @@ public class MainMenuJobsTests
         Assert.True(Logged("Banner shown"));
         Assert.True(Logged("Interstitial loaded"));
         Assert.True(Logged("Analytics screen: MainMenu"));
+        Assert.False(Logged("Exception"));
     }
 
     [Fact]
@@ -228,9 +229,12 @@ public class StoreAndLinksJobsTests
         PlayerPrefs.SetInt("TOTAL_SCORE_KEY", 250);
         Do("click LeaderboardButton", "wait 0.5");
         Assert.True(Logged("Play Games: signed in"));
-        Assert.True(Logged("Leaderboard leaderboard_best_score: 0"));
-        Assert.False(Logged("submitted"));
+        Assert.True(Logged("Play Games: score 250 submitted"));
+        Assert.True(Logged("Leaderboard leaderboard_best_score: 250"));
         Assert.Equal(250, Int("leaderboard_best_score"));
+        Log.Clear();
+        Do("click LeaderboardButton", "wait 0.5");
+        Assert.False(Logged("submitted"));
         PlayerPrefs.SetInt("TOTAL_SCORE_KEY", 400);
         Do("click LeaderboardButton", "wait 0.5");
         Assert.True(Logged("Play Games: score 400 submitted"));

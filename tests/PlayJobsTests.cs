@@ -106,6 +106,7 @@ public class WavePlayTests
         Assert.Contains("Amount: 30", screen);
         Assert.Equal(130, Int("TOTAL_COIN_KEY"));
         Assert.Equal(1, Int("LastLevelUnlocked"));
+        Assert.Equal(1, Int("WaveIndex"));
         Do("click ProceedButton", "wait 1.5");
         Assert.Contains("[SelectWavePanel]", Screen());
         Do("click HuntButton", "wait 4");
@@ -124,8 +125,8 @@ public class WavePlayTests
         Assert.Equal("00 : 00", Hunt.Hud("TimeText"));
         Do("wait 2.5");
         Assert.Contains("[GameOverPopup]", Screen());
-        // A video ready takes the interstitial's place.
-        Assert.True(Logged("Unity Ads: video shown"));
+        // A video ready takes the interstitial's place, once.
+        Assert.Single(Log, l => l.Contains("Unity Ads: video shown"));
         Assert.False(Logged("Interstitial shown"));
         Assert.Equal(100, Int("TOTAL_COIN_KEY"));
         Assert.Equal(0, Int("LastLevelUnlocked"));
@@ -289,6 +290,10 @@ public class ShootingTests
     public void SpecialFireFollowsTheBulletInSlowMotionAndKillsTheLockedDuck()
     {
         Hunt.Into("WaveMode", ("WaveIndex", 0));
+        // With no duck locked, the follow shot ends once its bullet is fired.
+        Do("look 0 20", "click SpecialFireButton", "wait 1");
+        Assert.Null(Find("SpecialCamera"));
+        Assert.Equal(1f, Time.timeScale);
         Hunt.Whistle();
         Hunt.Aim("Duck 1.2");
         Do("wait 2.1", "click SpecialFireButton", "wait 0.1");

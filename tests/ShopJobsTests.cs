@@ -303,6 +303,17 @@ public class ShopJobsTests
             Start(false);
             Assert.Equal(expected, Int("Energy"));
         }
+
+        // Quit 100 s into a refill and 250 s away: one refill, and 250 s of the next are left.
+        PlayerPrefs.SetInt("Energy", 3);
+        Do("wait 100", "quit");
+        long saved = Convert.ToInt64(PlayerPrefs.GetString("Time"));
+        PlayerPrefs.SetString("Time", DateTime.FromBinary(saved).AddSeconds(-250).ToBinary().ToString());
+        PlayerPrefs.Save();
+        Start(false);
+        Do("wait 0.1");
+        Assert.Equal(4, Int("Energy"));
+        Assert.StartsWith("04 : 0", LiveTime.Instance.text.text);
     }
 
     // Rules: maps.
