@@ -1100,6 +1100,8 @@ public class TransitionManager : MonoBehaviour
                         ScreenManager.Instance.CurrentScreen = "GamePlay";
                         GameObject.FindWithTag("Player").GetComponentInChildren<GunManager>().CurrentGun.bagCapacity = PlayerPrefs.GetInt("BagCapacity");
                         GameObject.FindWithTag("Player").GetComponentInChildren<GunManager>().CurrentGun.bag = PlayerPrefs.GetInt("Bag");
+                        // Cleared before the reload, which marks a bag that is still empty again.
+                        GameObject.FindWithTag("Player").GetComponentInChildren<GunManager>().CurrentGun.IsBagEmpty = false;
                         if (GameObject.FindWithTag("Player").GetComponentInChildren<GunManager>().CurrentGun.ammo <= 0)
                         {
                             if (GameObject.FindWithTag("Player").GetComponentInChildren<GunManager>().gunIndex == 0)
@@ -1115,7 +1117,6 @@ public class TransitionManager : MonoBehaviour
                                 GameObject.FindWithTag("Player").GetComponentInChildren<GunManager>().CurrentGun.Reload();
                             }
                         }
-                        GameObject.FindWithTag("Player").GetComponentInChildren<GunManager>().CurrentGun.IsBagEmpty = false;
                         ScreenManager.GamePlay();
                     }
                     else

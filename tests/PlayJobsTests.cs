@@ -323,7 +323,10 @@ public class ReloadTests
         Assert.False(ScreenManager.Started);
         Do("click InactiveButton1", "wait 0.1");
         Assert.Null(Find("BagConfirmPanel/BackButton"));
-        Do("click Bag1UpButton", "click GetCartridgesButton1", "click BulletPurchasedUpButton", "click BulletPurchasedUpButton", "click BulletPurchasedConfirmButton");
+        // Back to the hunt with the bag still empty, the popup stops it again.
+        Do("click Bag1UpButton", "click BuyCartridgesPopup/HuntButton", "wait 0.1");
+        Assert.Contains("[NoCartridgePopup]", Screen());
+        Do("click InactiveButton1", "click Bag1UpButton", "click GetCartridgesButton1", "click BulletPurchasedUpButton", "click BulletPurchasedUpButton", "click BulletPurchasedConfirmButton");
         Do("click CartrigdesPurchasedPopup/InactiveButton", "click BackButton", "click Bag1UpButton", "click Bag1UpButton", "wait 0.1");
         Assert.Contains("BagText: 2 / 7", Screen());
         Do("click BagNextButton", "wait 1.5");
