@@ -192,11 +192,7 @@ public class Gun : MonoBehaviour
             // ends here at full speed.
             if (source == null || this.target == null)
             {
-                if (status != 0)
-                {
-                    Time.timeScale = 1;
-                    ExitPrediction();
-                }
+                if (status != 0) ExitPrediction();
                 return;
             }
             if(status == 1)
@@ -273,6 +269,7 @@ public class Gun : MonoBehaviour
     {
         prediction = false;
         status = 0;
+        Time.timeScale = 1;
         specialCam.SetActive(false);
         // Expects child 2 of the gun's parent to be the camera's home position.
         specialCam.transform.parent = transform.parent;
