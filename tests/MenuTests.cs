@@ -7,8 +7,8 @@ using UnityEngine.UI;
 using Xunit;
 using static Play;
 
-/// <summary>Jobs 1 to 6: splash, first-time reward, sound, exit, back buttons, store panels.</summary>
-public class MainMenuJobsTests
+/// <summary>The menu: splash, first-time reward, sound, exit, back buttons, store panels.</summary>
+public class MainMenuTests
 {
     [Fact]
     public void SplashStaysForItsLifeTimeThenTheMenuOpensWithFirstRunDefaults()
@@ -150,8 +150,8 @@ public class MainMenuJobsTests
     }
 }
 
-/// <summary>Jobs 7 to 11: purchases, Rate and More, Facebook, Twitter, the leaderboard.</summary>
-public class StoreAndLinksJobsTests
+/// <summary>Purchases, Rate and More, Facebook, Twitter, the leaderboard.</summary>
+public class StoreAndLinksTests
 {
     [Fact]
     public void CoinPacksAreUnpaidUntilTheBillingSaysPaid()
@@ -242,8 +242,8 @@ public class StoreAndLinksJobsTests
     }
 }
 
-/// <summary>Jobs 12 and 13: rewarded videos and interstitials.</summary>
-public class AdsJobsTests
+/// <summary>Rewarded videos and interstitials.</summary>
+public class AdsTests
 {
     static void ToEarnFreeCoins(int coins)
     {

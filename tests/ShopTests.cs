@@ -5,10 +5,10 @@ using Xunit;
 using static Play;
 
 /// <summary>
-/// Jobs 14 to 22: energy, maps, ducks, weapons and their upgrades, cartridges, bags, wave and
+/// The shop: energy, maps, ducks, weapons and their upgrades, cartridges, bags, wave and
 /// state selection, and starting a hunt; then the prices, caps, gates and refusals they rest on.
 /// </summary>
-public class ShopJobsTests
+public class ShopTests
 {
     static bool Shows(string panel) { return Screen().Contains("[" + panel + "]"); }
     static string Label(string path) { return Find(path).GetComponent<Text>().text; }
@@ -36,7 +36,6 @@ public class ShopJobsTests
         Assert.True(Shows("BagConfirmPanel"));
     }
 
-    // Job 14
     [Fact]
     public void EnergyIsBoughtOnItsPanelAndRefilledOnePerRefillTime()
     {
@@ -61,7 +60,6 @@ public class ShopJobsTests
         Assert.NotNull(Find("SelectModePanel/Status/EnergyPlusButton"));
     }
 
-    // Job 15
     [Fact]
     public void LakeIsBoughtThenOpensTheDucksAndTheJungleOpensAtLevelFour()
     {
@@ -94,7 +92,6 @@ public class ShopJobsTests
         Assert.True(Shows("SelectWeapon1ConfirmPanel"));
     }
 
-    // Job 16
     [Fact]
     public void DuckPagesTurnOneAtATimeAndLeadToTheSavedWeapon()
     {
@@ -116,7 +113,6 @@ public class ShopJobsTests
         Assert.True(Shows("SelectWeapon2Panel"));
     }
 
-    // Job 17
     [Fact]
     public void BothWeaponsAreBoughtAndEitherIsChosen()
     {
@@ -143,7 +139,6 @@ public class ShopJobsTests
         Assert.Equal(1, Int("WeaponIndex"));
     }
 
-    // Job 18
     [Fact]
     public void UpgradesRiseToTheirMaximum()
     {
@@ -161,7 +156,6 @@ public class ShopJobsTests
         Assert.Equal(0, Coins());
     }
 
-    // Job 19
     [Fact]
     public void CartridgesAreOrderedByClickAndHoldThenBought()
     {
@@ -181,7 +175,6 @@ public class ShopJobsTests
         Assert.True(Shows("SelectWavePanel"));
     }
 
-    // Job 20
     [Fact]
     public void BagsAreBoughtBrowsedUpgradedAndLoaded()
     {
@@ -215,7 +208,6 @@ public class ShopJobsTests
         Assert.True(Shows("SelectWavePanel"));
     }
 
-    // Job 21
     [Fact]
     public void WavesShowTheirLocksAndStatesShowUpToTheLastUnlocked()
     {
@@ -246,7 +238,6 @@ public class ShopJobsTests
         Assert.False(Find("State 3/Name").GetComponent<Animator>().enabled);
     }
 
-    // Job 22
     [Fact]
     public void KeyLSlidesThenTheLoadingBarFillsAndTheSceneLoads()
     {
