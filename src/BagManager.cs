@@ -160,7 +160,6 @@ public class BagManager : MonoBehaviour
     public void AddCartridge()
     {
         int stock = PlayerPrefs.GetInt("BulletStock");
-        int capacity = Mathf.Min(index == -1 ? 7 : capacities[index], stock);
 
         // With no upgrade bought (index -1) the bag holds 7.
         if (quantity >= (index == -1 ? 7 : capacities[index]))

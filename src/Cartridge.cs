@@ -18,7 +18,7 @@ public class Cartridge : MonoBehaviour
         quantity = 0;
         price = 0;
         cartridgeText.text = GetBulletsPurchased().ToString();
-        coinsText.GetComponent<Text>().text = GetCoins().ToString();
+        coinsText.text = GetCoins().ToString();
     }
 
 	public void Add()
@@ -36,7 +36,7 @@ public class Cartridge : MonoBehaviour
 	    quantity++;
 	    price += coinsPerBullet;
         cartridgeText.text = GetBulletsPurchased().ToString();
-        coinsText.GetComponent<Text>().text = GetCoins().ToString();
+        coinsText.text = GetCoins().ToString();
     }
 
     public void Subtract()
@@ -48,7 +48,7 @@ public class Cartridge : MonoBehaviour
         quantity--;
         price -= coinsPerBullet;
         cartridgeText.text = GetBulletsPurchased().ToString();
-        coinsText.GetComponent<Text>().text = GetCoins().ToString();
+        coinsText.text = GetCoins().ToString();
     }
 
     public int GetCoins()

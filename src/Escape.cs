@@ -20,21 +20,21 @@ public class Escape : MonoBehaviour
         {
             // Going back to the duck panel shows the extra object; going back to the mode panel
             // hides it.
-            GameObject NextPopup = ScreenManager.SetActive("Canvas", goBackPanel);
+            ScreenManager.SetActive("Canvas", goBackPanel);
 
             if (ObjectToActivate != null)
                 ObjectToActivate.SetActive(true);
         }
         else if (goBackPanel.Equals("SelectModePanel"))
         {
-            GameObject NextPopup = ScreenManager.SetActive("Canvas", goBackPanel);
+            ScreenManager.SetActive("Canvas", goBackPanel);
 
             if (ObjectToActivate != null)
                 ObjectToActivate.SetActive(false);
         }
         else
         {
-            GameObject NextPopup = ScreenManager.SetActive("Canvas", goBackPanel);
+            ScreenManager.SetActive("Canvas", goBackPanel);
         }
     }
 }

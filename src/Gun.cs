@@ -144,11 +144,10 @@ public class Gun : MonoBehaviour
             }
         }
 
-        RaycastHit target;
-        if(Physics.Raycast(Camera.main.transform.position, Camera.main.transform.forward, out target, range))
+        RaycastHit hit;
+        if(Physics.Raycast(Camera.main.transform.position, Camera.main.transform.forward, out hit, range))
         {
-            GameObject parentObj = target.transform.root.gameObject;
-            GameObject obj = target.transform.gameObject;
+            GameObject obj = hit.transform.gameObject;
 
             if (obj.tag == "Duck")
             {
@@ -159,7 +158,7 @@ public class Gun : MonoBehaviour
                 if(lockTime >= lockDelay)
                 {
                     // A dead duck never counts as locked, even after the lock delay.
-                    locked = obj.GetComponent<Duck>().IsAlive ? true : false;
+                    locked = obj.GetComponent<Duck>().IsAlive;
 
                     // Set by SpecialFire; it freezes only the first duck locked after the request.
                     if(lockTarget)
@@ -302,13 +301,6 @@ public class Gun : MonoBehaviour
                 }
             }
         }
-        else
-        {
-            if(scope)
-            {
-                float xMin = Screen.height * 1.5f;
-            }
-        }
     }
 
 
@@ -334,7 +326,7 @@ public class Gun : MonoBehaviour
                 ScreenManager.GetChild("HudPanel", "FireButton").SetActive(false);
                 // Shotguns with multipleReload use the start, cycle and end reload; the others
                 // refill the chamber at once.
-                Invoke(multipleReload == true ? "BeginReload" : "Reload", fireAnim.length + 1);
+                Invoke(multipleReload ? "BeginReload" : "Reload", fireAnim.length + 1);
             }
 
             GameObject bullet = Instantiate(prediction ? specialBullet : primaryBullet, firingPosition.position, firingPosition.rotation);

@@ -16,19 +16,19 @@ public class ModeUnlocking : MonoBehaviour
         if (gameObject.activeSelf)
         {
             ButtonTransition transition = lake.GetComponent<ButtonTransition>();
-            transition.locked = PlayerPrefs.GetInt("Map1Unlocked") == 1 ? false : true;
+            transition.locked = PlayerPrefs.GetInt("Map1Unlocked") != 1;
             lake.GetComponent<Image>().sprite = PlayerPrefs.GetInt("Map1Unlocked") == 1 ? transition.unpressed : transition.lockedUnpressed;
             // Both dependencies are lock indicators shown only while the map is locked.
-            transition.dependencies[0].SetActive(PlayerPrefs.GetInt("Map1Unlocked") == 1 ? false : true);
-            transition.dependencies[1].SetActive(PlayerPrefs.GetInt("Map1Unlocked") == 1 ? false : true);
+            transition.dependencies[0].SetActive(PlayerPrefs.GetInt("Map1Unlocked") != 1);
+            transition.dependencies[1].SetActive(PlayerPrefs.GetInt("Map1Unlocked") != 1);
 
             transition = jungle.GetComponent<ButtonTransition>();
-            transition.locked = PlayerPrefs.GetInt("Map2Unlocked") == 1 ? false : true;
+            transition.locked = PlayerPrefs.GetInt("Map2Unlocked") != 1;
             jungle.GetComponent<Image>().sprite = PlayerPrefs.GetInt("Map2Unlocked") == 1 ? transition.unpressed : transition.lockedUnpressed;
-            transition.dependencies[0].SetActive(PlayerPrefs.GetInt("Map2Unlocked") == 1 ? false : true);
+            transition.dependencies[0].SetActive(PlayerPrefs.GetInt("Map2Unlocked") != 1);
             // The jungle's second indicator shows only while locked and after more than 3 levels
             // are unlocked.
-            transition.dependencies[1].SetActive(PlayerPrefs.GetInt("LastLevelUnlocked") > 3 ? (PlayerPrefs.GetInt("Map2Unlocked") == 1 ? false : true) : false);
+            transition.dependencies[1].SetActive(PlayerPrefs.GetInt("LastLevelUnlocked") > 3 && PlayerPrefs.GetInt("Map2Unlocked") != 1);
         }
     }
 

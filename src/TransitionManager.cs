@@ -131,13 +131,11 @@ public class TransitionManager : MonoBehaviour
                 int volume = PlayerPrefs.GetInt("Volume");
                 if (volume == 0)
                 {
-                    ButtonTransition btnTransit = control.GetComponent<ButtonTransition>();
                     for (int c = 0; c < SoundButtonsImages.Length; c++)
                     {
-                        // The sprite comes from transit, the button that was clicked, not from
-                        // btnTransit. Every image in SoundButtonsImages takes this button's
-                        // pressed or unpressed sprite, so all sound buttons must share the same
-                        // sprites.
+                        // The sprite comes from transit, the button that was clicked. Every image
+                        // in SoundButtonsImages takes this button's pressed or unpressed sprite,
+                        // so all sound buttons must share the same sprites.
                         SoundButtonsImages[c].sprite = transit.pressed;
                     }
                     AudioListener.volume = 1;
@@ -145,7 +143,6 @@ public class TransitionManager : MonoBehaviour
                 }
                 else if (volume == 1)
                 {
-                    ButtonTransition btnTransit = control.GetComponent<ButtonTransition>();
                     for (int c = 0; c < SoundButtonsImages.Length; c++)
                     {
                         SoundButtonsImages[c].sprite = transit.unpressed;
@@ -239,8 +236,6 @@ public class TransitionManager : MonoBehaviour
                 break;
             case "EnergyConfirmButton":
                 Energy instance = transit.dependencies[0].GetComponent<Energy>();
-                GameObject notEnoughCoins = transit.dependencies[1];
-                GameObject maxEnergyCoins = transit.dependencies[2];
                 // The coin check and the deduction both use instance.GetCoins(), so the cost is
                 // read twice. It must not change between the two calls.
                 int currentcoins = PlayerPrefs.GetInt("TOTAL_COIN_KEY");
@@ -262,7 +257,6 @@ public class TransitionManager : MonoBehaviour
                 }
                 else
                 {
-                    string temp4 = ScreenManager.Instance.CurrentScreen;
                     GameObject confirm = ScreenManager.GetChild("Canvas", "NotEnoughCoinsPopup");
                     confirm.SetActive(true);
                 }
@@ -292,7 +286,7 @@ public class TransitionManager : MonoBehaviour
                 int Map1Unlocked = PlayerPrefs.GetInt("Map1Unlocked");
                 if (Map1Unlocked == 1)
                 {
-                    GameObject gameObject = ScreenManager.SetActive("Canvas", "SelectDuckPanel");
+                    ScreenManager.SetActive("Canvas", "SelectDuckPanel");
                     transit.DuckMesh.SetActive(true);
 
                 }
@@ -630,7 +624,6 @@ public class TransitionManager : MonoBehaviour
                     // reset. Reversed, GetBulletsPurchased would return the reset value.
                     PlayerPrefs.SetInt("BulletStock", PlayerPrefs.GetInt("BulletStock") + instance1.GetBulletsPurchased());
                     instance1.Reset();
-                    string temp4 = ScreenManager.Instance.CurrentScreen;
                     GameObject purchasedMessage = ScreenManager.GetChild("Canvas", "CartrigdesPurchasedPopup");
                     purchasedMessage.SetActive(true);
                 }
@@ -686,7 +679,6 @@ public class TransitionManager : MonoBehaviour
                             }
                             else
                             {
-                                string temp = ScreenManager.Instance.CurrentScreen;
                                 GameObject buyEnergy = ScreenManager.GetChild("Canvas", "NoMoreEnergyPopup");
                                 buyEnergy.SetActive(true);
                             }
@@ -772,7 +764,6 @@ public class TransitionManager : MonoBehaviour
                             }
                             else
                             {
-                                string temp = ScreenManager.Instance.CurrentScreen;
                                 GameObject buyEnergy = ScreenManager.GetChild("Canvas", "NoMoreEnergyPopup");
                                 buyEnergy.SetActive(true);
                             }
@@ -846,7 +837,6 @@ public class TransitionManager : MonoBehaviour
                             }
                             else
                             {
-                                string temp = ScreenManager.Instance.CurrentScreen;
                                 GameObject buyEnergy = ScreenManager.GetChild("Canvas", "NoMoreEnergyPopup");
                                 buyEnergy.SetActive(true);
                             }
@@ -920,7 +910,6 @@ public class TransitionManager : MonoBehaviour
                             }
                             else
                             {
-                                string temp = ScreenManager.Instance.CurrentScreen;
                                 GameObject buyEnergy = ScreenManager.GetChild("Canvas", "NoMoreEnergyPopup");
                                 buyEnergy.SetActive(true);
                             }
@@ -994,7 +983,6 @@ public class TransitionManager : MonoBehaviour
                             }
                             else
                             {
-                                string temp = ScreenManager.Instance.CurrentScreen;
                                 GameObject buyEnergy = ScreenManager.GetChild("Canvas", "NoMoreEnergyPopup");
                                 buyEnergy.SetActive(true);
                             }
@@ -1085,7 +1073,6 @@ public class TransitionManager : MonoBehaviour
                         }
                         else
                         {
-                            string temp = ScreenManager.Instance.CurrentScreen;
                             GameObject buyEnergy = ScreenManager.GetChild("Canvas", "NoMoreEnergyPopup");
                             buyEnergy.SetActive(true);
                         }
@@ -1805,7 +1792,7 @@ public class TransitionManager : MonoBehaviour
                 control.GetComponent<AudioSource>().Play();
                 // The whistle button stays disabled once used. It is never re-enabled anywhere in
                 // this class.
-                control.GetComponent<UnityEngine.UI.Button>().interactable = false;
+                control.GetComponent<Button>().interactable = false;
                 break;
             case "GetCartridgesButton":
                 string temp9 = ScreenManager.Instance.CurrentScreen;
