@@ -14,13 +14,13 @@ public class Google : MonoBehaviour
 
 	private void Admob_AdCompleted (object sender, EventArgs e)
 	{
-		int retrun_code = PlayerPrefs.GetInt ("ReturnCode");
+		int return_code = PlayerPrefs.GetInt ("ReturnCode");
 
-		if (retrun_code == 0) {
+		if (return_code == 0) {
 			GameObject loading_panel = ScreenManager.SetActive ("Canvas", "LoadingPanel");
 			loading_panel.GetComponent<Loading> ().sceneName = PlayerPrefs.GetString ("SceneName");
 			loading_panel.GetComponent<Loading> ().Release ();
-		} else if (retrun_code == 1) {
+		} else if (return_code == 1) {
 			string proper_panel = PlayerPrefs.GetString ("Trigger");
 			GameObject select = ScreenManager.SetActive ("Canvas", proper_panel);
 

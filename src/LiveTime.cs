@@ -10,7 +10,7 @@ public class LiveTime : MonoBehaviour
 {
     public Text text;
     public int refillTime;
-    private float elapsed;
+    private float timeLeft;
 
     void Awake()
     {
@@ -27,15 +27,15 @@ public class LiveTime : MonoBehaviour
 
     void Start()
     {
-        elapsed = refillTime;
+        timeLeft = refillTime;
 
         DateTime now = DateTime.Now;
 
         // Time holds DateTime.ToBinary of the moment the running refill period began. A first
         // start has none saved and counts as a long absence.
-        Int64 temp = Convert.ToInt64(PlayerPrefs.GetString("Time", "0"));
+        Int64 saved = Convert.ToInt64(PlayerPrefs.GetString("Time", "0"));
 
-        DateTime past = DateTime.FromBinary(temp);
+        DateTime past = DateTime.FromBinary(saved);
 
         TimeSpan difference = now.Subtract(past);
 
@@ -43,13 +43,13 @@ public class LiveTime : MonoBehaviour
 
         int totalLife = 10;
         int current = PlayerPrefs.GetInt("Energy");
-        int r = totalLife - current;
+        int missing = totalLife - current;
         // Whole refill periods elapsed, capped so energy does not exceed 10; e.g. 250 s with
         // refillTime 100 at energy 8 gives +2.
-        int i = (int)(secondsElapsed / refillTime);
-        if (i > r)
-            i = r;
-        int finalValue = current + i;
+        int refills = (int)(secondsElapsed / refillTime);
+        if (refills > missing)
+            refills = missing;
+        int finalValue = current + refills;
 
         if (finalValue < 0)
             return;
@@ -62,7 +62,7 @@ public class LiveTime : MonoBehaviour
         else
         {
             PlayerPrefs.SetInt("Energy", finalValue);
-            elapsed -= (float)(secondsElapsed % refillTime);
+            timeLeft -= (float)(secondsElapsed % refillTime);
         }
 
         if (PlayerPrefs.GetInt("Energy") <= 0)
@@ -75,11 +75,11 @@ public class LiveTime : MonoBehaviour
     {
         if (PlayerPrefs.GetInt("Energy") < 10)
         {
-            elapsed -= Time.deltaTime;
+            timeLeft -= Time.deltaTime;
 
-            if (elapsed <= 0)
+            if (timeLeft <= 0)
             {
-                elapsed = refillTime;
+                timeLeft = refillTime;
                 int life = PlayerPrefs.GetInt("Energy");
                 life++;
                 if (life >= 10) life = 10;
@@ -89,7 +89,7 @@ public class LiveTime : MonoBehaviour
 
         if (text)
         {
-            text.text = ((int)(elapsed / 60)).ToString("00") + " : " + ((int)(elapsed % 60)).ToString("00");
+            text.text = ((int)(timeLeft / 60)).ToString("00") + " : " + ((int)(timeLeft % 60)).ToString("00");
         }
     }
 
@@ -105,7 +105,7 @@ public class LiveTime : MonoBehaviour
     void SaveTime()
     {
         DateTime now = DateTime.Now;
-        DateTime began = now.AddSeconds(elapsed - refillTime);
+        DateTime began = now.AddSeconds(timeLeft - refillTime);
 
         PlayerPrefs.SetString("Time", began.ToBinary().ToString());
     }

@@ -30,7 +30,7 @@ public class Player : MonoBehaviour
     public GameObject[] lights;
 
     bool jerk = false;
-    private float elapsed = 60f;
+    private float timeLeft = 60f;
     public bool isWaveMode = true;
 
     float xRot = 10.0f;
@@ -51,7 +51,7 @@ public class Player : MonoBehaviour
         if (isWaveMode)
         {
             // Valid indices are 0 to 11. Any other stored value starts no wave, and Target and
-            // elapsed keep the values set just above.
+            // timeLeft keep the values set just above.
             int waveIndex = PlayerPrefs.GetInt("WaveIndex");
 
             if (waveIndex == 0) { StartWave1(); }
@@ -89,7 +89,7 @@ public class Player : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.T))
         {
             //instant wave complete
-            elapsed += 300f;
+            timeLeft += 300f;
         }
         if (Input.GetKeyDown(KeyCode.Y))
         {
@@ -102,13 +102,13 @@ public class Player : MonoBehaviour
             // set by StartInfinity never run out.
             if (SceneManager.GetActiveScene().name != "InfinityMode")
             {
-                elapsed -= Time.deltaTime;
+                timeLeft -= Time.deltaTime;
             }
         
             bulletText.text = gunManager.CurrentGun.ammo.ToString() + " / " + gunManager.CurrentGun.bag.ToString();
             // Minutes and seconds are taken from the remaining float seconds, for example 75.4
             // shows "01 : 15".
-            timeText.text = ((int)(elapsed / 60f)).ToString("00") + " : " + ((int)(elapsed % 60f)).ToString("00");
+            timeText.text = ((int)(timeLeft / 60f)).ToString("00") + " : " + ((int)(timeLeft % 60f)).ToString("00");
             coinText.text = PlayerPrefs.GetInt("CURRENT_COINS_KEY").ToString();
             scoreText.text = PlayerPrefs.GetInt("CURRENT_SCORE_KEY").ToString();
             duckText.text = Variable.Killed + " / " + Variable.Target;
@@ -123,12 +123,12 @@ public class Player : MonoBehaviour
             }
         
             // Clamped to 0 so the clock shows "00 : 00" rather than a negative time.
-            if (elapsed <= 0f)
+            if (timeLeft <= 0f)
             {
                 //Time is Over.
                 ScreenManager.Menu();
 
-                elapsed = 0f;
+                timeLeft = 0f;
                 DisplaySeasonFailedMessage();
             }
 
@@ -215,7 +215,7 @@ public class Player : MonoBehaviour
         // target.
         Variable.Reset();
         Variable.Target = 3;
-        elapsed = 45;
+        timeLeft = 45;
 
         //Because for Level 1, this the first popup to appear
         ScreenManager.GetChild("Canvas", "SeasonCompletedMessage").GetComponent<Deactivator>().enabled = false;
@@ -230,7 +230,7 @@ public class Player : MonoBehaviour
         SetPlayerPosition(1);
         Variable.Reset();
         Variable.Target = 5;
-        elapsed = 50;
+        timeLeft = 50;
 
         //Because for Level 1, this the first popup to appear
         ScreenManager.GetChild("Canvas", "SeasonCompletedMessage").GetComponent<Deactivator>().enabled = false;
@@ -245,7 +245,7 @@ public class Player : MonoBehaviour
         SetPlayerPosition(2);
         Variable.Reset();
         Variable.Target = 7;
-        elapsed = 60;
+        timeLeft = 60;
 
         //Because for Level 1, this the first popup to appear
         ScreenManager.GetChild("Canvas", "SeasonCompletedMessage").GetComponent<Deactivator>().enabled = false;
@@ -260,7 +260,7 @@ public class Player : MonoBehaviour
         SetPlayerPosition(3);
         Variable.Reset();
         Variable.Target = 9;
-        elapsed = 70;
+        timeLeft = 70;
 
         //Because for Level 1, this the first popup to appear
         ScreenManager.GetChild("Canvas", "SeasonCompletedMessage").GetComponent<Deactivator>().enabled = false;
@@ -275,7 +275,7 @@ public class Player : MonoBehaviour
         SetPlayerPosition(4);
         Variable.Reset();
         Variable.Target = 11;
-        elapsed = 80;
+        timeLeft = 80;
 
         //Because for Level 1, this the first popup to appear
         ScreenManager.GetChild("Canvas", "SeasonCompletedMessage").GetComponent<Deactivator>().enabled = false;
@@ -290,7 +290,7 @@ public class Player : MonoBehaviour
         SetPlayerPosition(5);
         Variable.Reset();
         Variable.Target = 13;
-        elapsed = 90;
+        timeLeft = 90;
 
         //Because for Level 1, this the first popup to appear
         ScreenManager.GetChild("Canvas", "SeasonCompletedMessage").GetComponent<Deactivator>().enabled = false;
@@ -312,7 +312,7 @@ public class Player : MonoBehaviour
 
         Variable.Reset();
         Variable.Target = 15;
-        elapsed = 100;
+        timeLeft = 100;
 
         //Because for Level 1, this the first popup to appear
         ScreenManager.GetChild("Canvas", "SeasonCompletedMessage").GetComponent<Deactivator>().enabled = false;
@@ -333,7 +333,7 @@ public class Player : MonoBehaviour
 
         Variable.Reset();
         Variable.Target = 17;
-        elapsed = 110;
+        timeLeft = 110;
 
         //Because for Level 1, this the first popup to appear
         ScreenManager.GetChild("Canvas", "SeasonCompletedMessage").GetComponent<Deactivator>().enabled = false;
@@ -354,7 +354,7 @@ public class Player : MonoBehaviour
 
         Variable.Reset();
         Variable.Target = 19;
-        elapsed = 120;
+        timeLeft = 120;
 
         //Because for Level 1, this the first popup to appear
         ScreenManager.GetChild("Canvas", "SeasonCompletedMessage").GetComponent<Deactivator>().enabled = false;
@@ -375,7 +375,7 @@ public class Player : MonoBehaviour
 
         Variable.Reset();
         Variable.Target = 21;
-        elapsed = 130;
+        timeLeft = 130;
 
         //Because for Level 1, this the first popup to appear
         ScreenManager.GetChild("Canvas", "SeasonCompletedMessage").GetComponent<Deactivator>().enabled = false;
@@ -396,7 +396,7 @@ public class Player : MonoBehaviour
 
         Variable.Reset();
         Variable.Target = 23;
-        elapsed = 140;
+        timeLeft = 140;
 
         //Because for Level 1, this the first popup to appear
         ScreenManager.GetChild("Canvas", "SeasonCompletedMessage").GetComponent<Deactivator>().enabled = false;
@@ -417,7 +417,7 @@ public class Player : MonoBehaviour
 
         Variable.Reset();
         Variable.Target = 25;
-        elapsed = 150;
+        timeLeft = 150;
 
         //Because for Level 1, this the first popup to appear
         ScreenManager.GetChild("Canvas", "SeasonCompletedMessage").GetComponent<Deactivator>().enabled = false;
@@ -472,7 +472,7 @@ public class Player : MonoBehaviour
         // A target of 10000 keeps the kill check in Update from ending the endless mode in normal
         // play.
         Variable.Target = 10000;
-        elapsed = 300;
+        timeLeft = 300;
     }
 
     public void Jerk()

@@ -114,12 +114,12 @@ public class TransitionManager : MonoBehaviour
                 SelectModePanel.GetComponent<ModeUnlocking>().Reset();
                 break;
             case "ExitButton":
-                GameObject MainMenu = ScreenManager.SetActive("Canvas", "ExitPanel");
-                MainMenu.GetComponent<Escape>().goBackPanel = "MainMenuPanel";
+                GameObject exitPanel = ScreenManager.SetActive("Canvas", "ExitPanel");
+                exitPanel.GetComponent<Escape>().goBackPanel = "MainMenuPanel";
                 break;
             case "NoButton":
-                GameObject ExitPanel = ScreenManager.SetActive("Canvas", "MainMenuPanel");
-                ExitPanel.GetComponent<Escape>().goBackPanel = "ExitPanel";
+                GameObject mainMenuPanel = ScreenManager.SetActive("Canvas", "MainMenuPanel");
+                mainMenuPanel.GetComponent<Escape>().goBackPanel = "ExitPanel";
                 break;
             case "YesButton":
                 Application.Quit();
@@ -158,28 +158,28 @@ public class TransitionManager : MonoBehaviour
                 // The current screen is captured before SetActive switches panels, so Back returns
                 // to where the player came from. Read after the switch, it would point at the new
                 // panel.
-                string tempStore = ScreenManager.Instance.CurrentScreen;
+                string screenBeforeStore = ScreenManager.Instance.CurrentScreen;
                 GameObject storeConfirmationObj = ScreenManager.SetActive("Canvas", "InAppPurchasePanel");
-                storeConfirmationObj.GetComponent<Escape>().goBackPanel = tempStore;
+                storeConfirmationObj.GetComponent<Escape>().goBackPanel = screenBeforeStore;
                 break;
             case "CoinsPlusButton":
-                string tempCoins = ScreenManager.Instance.CurrentScreen;
+                string screenBeforeCoins = ScreenManager.Instance.CurrentScreen;
                 GameObject coinConfirmationObj = ScreenManager.SetActive("Canvas", "CoinsPanel");
-                coinConfirmationObj.GetComponent<Escape>().goBackPanel = tempCoins;
+                coinConfirmationObj.GetComponent<Escape>().goBackPanel = screenBeforeCoins;
                 break;
             case "EnergyPlusButton":
-                string tempEE = ScreenManager.Instance.CurrentScreen;
+                string screenBeforeEnergy = ScreenManager.Instance.CurrentScreen;
                 GameObject energyConfirmationObj = ScreenManager.SetActive("Canvas", "EnergyPanel");
-                energyConfirmationObj.GetComponent<Escape>().goBackPanel = tempEE;
+                energyConfirmationObj.GetComponent<Escape>().goBackPanel = screenBeforeEnergy;
                 break;
             case "EarnFreeCoinsButton":
                 GameObject earnFreeCoinsObj = ScreenManager.SetActive("Canvas", "EarnFreeCoinsPanel");
                 earnFreeCoinsObj.GetComponent<Escape>().goBackPanel = "CoinsPanel";
                 break;
             case "InAppPurchasesButton":
-                string temp3 = ScreenManager.Instance.CurrentScreen;
+                string screenBeforePurchases = ScreenManager.Instance.CurrentScreen;
                 GameObject InAppPurchasesObj = ScreenManager.SetActive("Canvas", "InAppPurchasePanel");
-                InAppPurchasesObj.GetComponent<Escape>().goBackPanel = temp3;
+                InAppPurchasesObj.GetComponent<Escape>().goBackPanel = screenBeforePurchases;
                 break;
             case "RateButton":
                 Application.OpenURL("market://details?id=com.dralavex.real.duck.hunting.season");
@@ -221,10 +221,10 @@ public class TransitionManager : MonoBehaviour
                 InAppPurchase.Purchase(transit.id);
                 break;
             case "EnergyBuyButton":
-                string temp2 = ScreenManager.Instance.CurrentScreen;
+                string screenBeforeEnergyBuy = ScreenManager.Instance.CurrentScreen;
                 GameObject energyObj = ScreenManager.SetActive("Canvas", "EnergyConfirmPanel");
                 energyObj.GetComponent<Energy>().Reload();
-                energyObj.GetComponent<Escape>().goBackPanel = temp2;
+                energyObj.GetComponent<Escape>().goBackPanel = screenBeforeEnergyBuy;
                 break;
             case "EnergyUpButton":
                 Energy energyUp = transit.dependencies[0].GetComponent<Energy>();
@@ -235,25 +235,25 @@ public class TransitionManager : MonoBehaviour
                 energyDown.Subtract();
                 break;
             case "EnergyConfirmButton":
-                Energy instance = transit.dependencies[0].GetComponent<Energy>();
-                // The coin check and the deduction both use instance.GetCoins(), so the cost is
+                Energy energy = transit.dependencies[0].GetComponent<Energy>();
+                // The coin check and the deduction both use energy.GetCoins(), so the cost is
                 // read twice. It must not change between the two calls.
                 int currentcoins = PlayerPrefs.GetInt("TOTAL_COIN_KEY");
-                int bulletcostlimit = instance.GetCoins();
-                if (currentcoins >= bulletcostlimit)
+                int energyCost = energy.GetCoins();
+                if (currentcoins >= energyCost)
                 {
                     // Energy counts from the stored energy, so its count is the new total, capped
                     // at 7. Example: 3 energy plus 1 bought stores 4, and the 1 is paid for.
-                    int totalenergy = instance.GetEnergiesPurchased();
+                    int totalenergy = energy.GetEnergiesPurchased();
                     if (totalenergy > 7)
                     {
                         totalenergy = 7;
                     }
                     PlayerPrefs.SetInt("Energy", totalenergy);
 
-                    PlayerPrefs.SetInt("TOTAL_COIN_KEY", currentcoins - instance.GetCoins());
+                    PlayerPrefs.SetInt("TOTAL_COIN_KEY", currentcoins - energy.GetCoins());
                     PlayerPrefs.Save();
-                    instance.Reload();
+                    energy.Reload();
                 }
                 else
                 {
@@ -265,8 +265,8 @@ public class TransitionManager : MonoBehaviour
                 // WeaponIndex is 0 by default, so a player who never picked a weapon goes to the
                 // first weapon's panel. If Weapon1Unlocked is unset it reads 0, so the confirm
                 // (buy) panel is shown.
-                int dni = PlayerPrefs.GetInt("WeaponIndex");
-                if (dni == 0)
+                int duckNextWeapon = PlayerPrefs.GetInt("WeaponIndex");
+                if (duckNextWeapon == 0)
                 {
                     transit.DuckMesh.SetActive(false);
                     GameObject gameObject = ScreenManager.SetActive("Canvas", PlayerPrefs.GetInt("Weapon1Unlocked") == 0 ? "SelectWeapon1ConfirmPanel" : "SelectWeapon1Panel");
@@ -320,8 +320,8 @@ public class TransitionManager : MonoBehaviour
                 int Map2Unlocked = PlayerPrefs.GetInt("Map2Unlocked");
                 if (Map2Unlocked == 1)
                 {
-                    int j = PlayerPrefs.GetInt("WeaponIndex");
-                    if (j == 0)
+                    int jungleWeapon = PlayerPrefs.GetInt("WeaponIndex");
+                    if (jungleWeapon == 0)
                     {
                         GameObject gameObject = ScreenManager.SetActive("Canvas", PlayerPrefs.GetInt("Weapon1Unlocked") == 0 ? "SelectWeapon1ConfirmPanel" : "SelectWeapon1Panel");
                         gameObject.GetComponent<Escape>().goBackPanel = "SelectModePanel";
@@ -450,10 +450,10 @@ public class TransitionManager : MonoBehaviour
                 // that the popup explains why, and no coins are spent.
                 if (lastLevel < 2)
                 {
-                    string temp7 = ScreenManager.Instance.CurrentScreen;
+                    string screenBeforeGrip = ScreenManager.Instance.CurrentScreen;
                     GameObject gameObject = ScreenManager.GetChild("Canvas", "GunUpgradePopup");
                     gameObject.SetActive(true);
-                    gameObject.GetComponent<Escape>().goBackPanel = temp7;
+                    gameObject.GetComponent<Escape>().goBackPanel = screenBeforeGrip;
                 }
                 else
                 {
@@ -477,10 +477,10 @@ public class TransitionManager : MonoBehaviour
                 int lastLevel1 = PlayerPrefs.GetInt("LastLevelUnlocked");
                 if (lastLevel1 < 2)
                 {
-                    string temp5 = ScreenManager.Instance.CurrentScreen;
+                    string screenBeforeRange = ScreenManager.Instance.CurrentScreen;
                     GameObject gameObject = ScreenManager.GetChild("Canvas", "GunUpgradePopup");
                     gameObject.SetActive(true);
-                    gameObject.GetComponent<Escape>().goBackPanel = temp5;
+                    gameObject.GetComponent<Escape>().goBackPanel = screenBeforeRange;
                 }
                 else
                 {
@@ -595,9 +595,9 @@ public class TransitionManager : MonoBehaviour
                 }
                 break;
             case "BulletPlusButton":
-                string temp6 = ScreenManager.Instance.CurrentScreen;
+                string screenBeforeBullets = ScreenManager.Instance.CurrentScreen;
                 GameObject bulletObj = ScreenManager.SetActive("Canvas", "BulletPurchasePanel");
-                bulletObj.GetComponent<Escape>().goBackPanel = temp6;
+                bulletObj.GetComponent<Escape>().goBackPanel = screenBeforeBullets;
                 break;
             case "BulletPurchasedUpButton":
                 Cartridge cartridgeUp = transit.dependencies[0].GetComponent<Cartridge>();
@@ -608,8 +608,8 @@ public class TransitionManager : MonoBehaviour
                 cartridgeDown.Subtract();
                 break;
             case "BulletPurchasedConfirmButton":
-                Cartridge instance1 = transit.dependencies[0].GetComponent<Cartridge>();
-                int bulletcost = instance1.GetCoins();
+                Cartridge cartridge = transit.dependencies[0].GetComponent<Cartridge>();
+                int bulletcost = cartridge.GetCoins();
                 int currentcoins1 = PlayerPrefs.GetInt("TOTAL_COIN_KEY");
                 if(currentcoins1 >= bulletcost)
                 {
@@ -622,19 +622,19 @@ public class TransitionManager : MonoBehaviour
                     PlayerPrefs.SetInt("TOTAL_COIN_KEY", currentcoins1 - bulletcost);
                     // Bullets are added to the stored BulletStock before the Cartridge counter is
                     // reset. Reversed, GetBulletsPurchased would return the reset value.
-                    PlayerPrefs.SetInt("BulletStock", PlayerPrefs.GetInt("BulletStock") + instance1.GetBulletsPurchased());
-                    instance1.Reset();
+                    PlayerPrefs.SetInt("BulletStock", PlayerPrefs.GetInt("BulletStock") + cartridge.GetBulletsPurchased());
+                    cartridge.Reset();
                     GameObject purchasedMessage = ScreenManager.GetChild("Canvas", "CartrigdesPurchasedPopup");
                     purchasedMessage.SetActive(true);
                 }
                 else
                 {
-                    string temp4 = ScreenManager.Instance.CurrentScreen;
+                    string screenBeforeConfirm = ScreenManager.Instance.CurrentScreen;
                     GameObject purchasedMessage = ScreenManager.GetChild("Canvas", "NotEnoughCoinsPopup");
                     purchasedMessage.SetActive(true);
                     // Here the Escape is looked up on the popup's parents, while the other popups
                     // call GetComponent on the popup itself.
-                    purchasedMessage.GetComponentInParent<Escape>().goBackPanel = temp4;
+                    purchasedMessage.GetComponentInParent<Escape>().goBackPanel = screenBeforeConfirm;
                 }
                 break;
             case "BagPurchaseNext":
@@ -688,8 +688,8 @@ public class TransitionManager : MonoBehaviour
                     {
                         // Inside a game scene, dependencies[0] must be the panel whose Escape back
                         // target decides between resuming play and going to level selection.
-                        string temp = control.GetComponent<ButtonTransition>().dependencies[0].GetComponent<Escape>().goBackPanel;
-                        if (temp == "HudPanel")
+                        string bagBackPanel = control.GetComponent<ButtonTransition>().dependencies[0].GetComponent<Escape>().goBackPanel;
+                        if (bagBackPanel == "HudPanel")
                         {
                             ScreenManager.SetActive("Canvas", "HudPanel");
                             ScreenManager.Instance.CurrentScreen = "GamePlay";
@@ -771,8 +771,8 @@ public class TransitionManager : MonoBehaviour
                     }
                     else
                     {
-                        string temp = control.GetComponent<ButtonTransition>().dependencies[0].GetComponent<Escape>().goBackPanel;
-                        if (temp == "HudPanel")
+                        string bagBackPanel = control.GetComponent<ButtonTransition>().dependencies[0].GetComponent<Escape>().goBackPanel;
+                        if (bagBackPanel == "HudPanel")
                         {
                             ScreenManager.SetActive("Canvas", "HudPanel");
                             ScreenManager.Instance.CurrentScreen = "GamePlay";
@@ -844,8 +844,8 @@ public class TransitionManager : MonoBehaviour
                     }
                     else
                     {
-                        string temp = control.GetComponent<ButtonTransition>().dependencies[0].GetComponent<Escape>().goBackPanel;
-                        if (temp == "HudPanel")
+                        string bagBackPanel = control.GetComponent<ButtonTransition>().dependencies[0].GetComponent<Escape>().goBackPanel;
+                        if (bagBackPanel == "HudPanel")
                         {
                             ScreenManager.SetActive("Canvas", "HudPanel");
                             ScreenManager.Instance.CurrentScreen = "GamePlay";
@@ -917,8 +917,8 @@ public class TransitionManager : MonoBehaviour
                     }
                     else
                     {
-                        string temp = control.GetComponent<ButtonTransition>().dependencies[0].GetComponent<Escape>().goBackPanel;
-                        if (temp == "HudPanel")
+                        string bagBackPanel = control.GetComponent<ButtonTransition>().dependencies[0].GetComponent<Escape>().goBackPanel;
+                        if (bagBackPanel == "HudPanel")
                         {
                             ScreenManager.SetActive("Canvas", "HudPanel");
                             ScreenManager.Instance.CurrentScreen = "GamePlay";
@@ -990,8 +990,8 @@ public class TransitionManager : MonoBehaviour
                     }
                     else
                     {
-                        string temp = control.GetComponent<ButtonTransition>().dependencies[0].GetComponent<Escape>().goBackPanel;
-                        if (temp == "HudPanel")
+                        string bagBackPanel = control.GetComponent<ButtonTransition>().dependencies[0].GetComponent<Escape>().goBackPanel;
+                        if (bagBackPanel == "HudPanel")
                         {
                             ScreenManager.SetActive("Canvas", "HudPanel");
                             ScreenManager.Instance.CurrentScreen = "GamePlay";
@@ -1080,8 +1080,8 @@ public class TransitionManager : MonoBehaviour
                 }
                 else
                 {
-                    string temp = control.GetComponent<ButtonTransition>().dependencies[0].GetComponent<Escape>().goBackPanel;
-                    if (temp == "HudPanel")
+                    string bagBackPanel = control.GetComponent<ButtonTransition>().dependencies[0].GetComponent<Escape>().goBackPanel;
+                    if (bagBackPanel == "HudPanel")
                     {
                         ScreenManager.SetActive("Canvas", "HudPanel");
                         ScreenManager.Instance.CurrentScreen = "GamePlay";
@@ -1795,46 +1795,46 @@ public class TransitionManager : MonoBehaviour
                 control.GetComponent<Button>().interactable = false;
                 break;
             case "GetCartridgesButton":
-                string temp9 = ScreenManager.Instance.CurrentScreen;
+                string screenBeforeBag = ScreenManager.Instance.CurrentScreen;
                 GameObject goGetCartridgesMessage = ScreenManager.SetActive("Canvas", "BagPurchasePanel");
                 // The GamePlay pseudo-screen is mapped back to HudPanel, because GamePlay is not a
                 // panel that SetActive can return to.
-                goGetCartridgesMessage.GetComponent<Escape>().goBackPanel = temp9 == "GamePlay" ? "HudPanel" : temp9;
+                goGetCartridgesMessage.GetComponent<Escape>().goBackPanel = screenBeforeBag == "GamePlay" ? "HudPanel" : screenBeforeBag;
                 // Escape is disabled, so the back key cannot leave the bag screen opened from
                 // gameplay.
                 goGetCartridgesMessage.GetComponent<Escape>().enabled = false;
                 break;
             case "GetCartridgesButton1":
-                string temp8 = ScreenManager.Instance.CurrentScreen;
+                string screenBeforeCartridges = ScreenManager.Instance.CurrentScreen;
                 GameObject goGetCartridgesMessage1 = ScreenManager.SetActive("Canvas", "BulletPurchasePanel");
-                goGetCartridgesMessage1.GetComponent<Escape>().goBackPanel = temp8 == "GamePlay" ? "HudPanel" : temp8;
+                goGetCartridgesMessage1.GetComponent<Escape>().goBackPanel = screenBeforeCartridges == "GamePlay" ? "HudPanel" : screenBeforeCartridges;
                 break;
             case "GetEnergyButton":
-                string tempe = ScreenManager.Instance.CurrentScreen;
+                string screenBeforeGetEnergy = ScreenManager.Instance.CurrentScreen;
                 GameObject goGetEnergyMessage = ScreenManager.SetActive("Canvas", "EnergyConfirmPanel");
-                goGetEnergyMessage.GetComponent<Escape>().goBackPanel = tempe;
+                goGetEnergyMessage.GetComponent<Escape>().goBackPanel = screenBeforeGetEnergy;
                 break;
             case "GetCoinsButton":
-                string tempc = ScreenManager.Instance.CurrentScreen;
+                string screenBeforeGetCoins = ScreenManager.Instance.CurrentScreen;
                 GameObject goGetCoinsMessage = ScreenManager.SetActive("Canvas", "CoinsPanel");
-                goGetCoinsMessage.GetComponent<Escape>().goBackPanel = tempc;
+                goGetCoinsMessage.GetComponent<Escape>().goBackPanel = screenBeforeGetCoins;
                 break;
             case "InactiveButton":
                 control.GetComponent<ButtonTransition>().dependencies[0].SetActive(false);
                 break;
             case "InactiveButtonGamePlay":
                 control.GetComponent<ButtonTransition>().dependencies[0].SetActive(false);
-                string temp10 = ScreenManager.Instance.CurrentScreen;
+                string screenBeforeBagPurchase = ScreenManager.Instance.CurrentScreen;
                 GameObject goGetCartridgesMessage3 = ScreenManager.SetActive("Canvas", "BagPurchasePanel");
-                goGetCartridgesMessage3.GetComponent<Escape>().goBackPanel = temp10 == "GamePlay" ? "HudPanel" : temp10;
+                goGetCartridgesMessage3.GetComponent<Escape>().goBackPanel = screenBeforeBagPurchase == "GamePlay" ? "HudPanel" : screenBeforeBagPurchase;
                 goGetCartridgesMessage3.GetComponent<Escape>().enabled = false;
                 break;
             case "InactiveButton1":
                 control.GetComponent<ButtonTransition>().dependencies[0].SetActive(false);
-                string temp11 = ScreenManager.Instance.CurrentScreen;
+                string screenBeforeBagConfirm = ScreenManager.Instance.CurrentScreen;
                 GameObject goGetCartridgesMessage4 = ScreenManager.SetActive("Canvas", "BagConfirmPanel");
                 goGetCartridgesMessage4.SetActive(true);
-                goGetCartridgesMessage4.GetComponent<Escape>().goBackPanel = temp11 == "GamePlay" ? "HudPanel" : temp11;
+                goGetCartridgesMessage4.GetComponent<Escape>().goBackPanel = screenBeforeBagConfirm == "GamePlay" ? "HudPanel" : screenBeforeBagConfirm;
                 break;
             case "ProceedButton":
                 // The Deactivator component is enabled before Activate is called on it.

@@ -49,9 +49,9 @@ public class VideoAdsIntegration : MonoBehaviour
 
 					int temp_coin = PlayerPrefs.GetInt ("TempCoins");
 					PlayerPrefs.SetInt ("TOTAL_COIN_KEY", PlayerPrefs.GetInt ("TOTAL_COIN_KEY") + temp_coin);
-					int secondTotalCoin = int.Parse (ScreenManager.GetChild ("Canvas", "SeasonCompletedMessage")
+					int shownCoins = int.Parse (ScreenManager.GetChild ("Canvas", "SeasonCompletedMessage")
 						.transform.GetChild (1).GetChild (2).GetChild (0).GetComponent<Text> ().text);
-					int totalCoin = secondTotalCoin + (secondTotalCoin == 0 ? 2 : 1) * temp_coin;
+					int totalCoin = shownCoins + (shownCoins == 0 ? 2 : 1) * temp_coin;
 					ScreenManager.GetChild ("Canvas", "SeasonCompletedMessage").transform.GetChild (1).GetChild (2)
 						.GetChild (0).GetComponent<Text> ().text = totalCoin.ToString ();
 
