@@ -32,7 +32,7 @@ public class Gun : MonoBehaviour
     //Weapon Attribute
     public float fireDelay = 0.5f;
     /// <summary>
-    /// Not used in the shown code; reload timing comes from the animation clip lengths.
+    /// Not used; reload timing comes from the animation clip lengths.
     /// </summary>
     float reloadDelay = 1.0f;
     public float range = 100.0f;

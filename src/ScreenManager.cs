@@ -60,11 +60,11 @@ public class ScreenManager : MonoBehaviour
 
         // An empty or null trigger loads no scene and shows no panel, but the splash still counts
         // as shown.
-        if (triggerIsScene && trigger != null && trigger != string.Empty && trigger.Length > 0)
+        if (triggerIsScene && !string.IsNullOrEmpty(trigger))
         {
             SceneManager.LoadScene(trigger);
         }
-        else if (!triggerIsScene && trigger != null && trigger != string.Empty && trigger.Length > 0)
+        else if (!triggerIsScene && !string.IsNullOrEmpty(trigger))
         {
             SetActive(canvas, trigger);
         }

@@ -53,7 +53,7 @@ public class TransitionManager : MonoBehaviour
             // Only the press animation path locks the button and raises ButtonPressed. The
             // audio-only branch below returns right away, so a quick double tap runs the switch
             // twice for those buttons.
-            if (transit && transit.useTransition)
+            if (transit.useTransition)
             {
                 // The button stays non-interactable for transitionDelay plus triggerDelay. The
                 // switch below runs only after both waits, so the action fires after the press
@@ -688,7 +688,7 @@ public class TransitionManager : MonoBehaviour
                     {
                         // Inside a game scene, dependencies[0] must be the panel whose Escape back
                         // target decides between resuming play and going to level selection.
-                        string bagBackPanel = control.GetComponent<ButtonTransition>().dependencies[0].GetComponent<Escape>().goBackPanel;
+                        string bagBackPanel = transit.dependencies[0].GetComponent<Escape>().goBackPanel;
                         if (bagBackPanel == "HudPanel")
                         {
                             ScreenManager.SetActive("Canvas", "HudPanel");
@@ -771,7 +771,7 @@ public class TransitionManager : MonoBehaviour
                     }
                     else
                     {
-                        string bagBackPanel = control.GetComponent<ButtonTransition>().dependencies[0].GetComponent<Escape>().goBackPanel;
+                        string bagBackPanel = transit.dependencies[0].GetComponent<Escape>().goBackPanel;
                         if (bagBackPanel == "HudPanel")
                         {
                             ScreenManager.SetActive("Canvas", "HudPanel");
@@ -844,7 +844,7 @@ public class TransitionManager : MonoBehaviour
                     }
                     else
                     {
-                        string bagBackPanel = control.GetComponent<ButtonTransition>().dependencies[0].GetComponent<Escape>().goBackPanel;
+                        string bagBackPanel = transit.dependencies[0].GetComponent<Escape>().goBackPanel;
                         if (bagBackPanel == "HudPanel")
                         {
                             ScreenManager.SetActive("Canvas", "HudPanel");
@@ -917,7 +917,7 @@ public class TransitionManager : MonoBehaviour
                     }
                     else
                     {
-                        string bagBackPanel = control.GetComponent<ButtonTransition>().dependencies[0].GetComponent<Escape>().goBackPanel;
+                        string bagBackPanel = transit.dependencies[0].GetComponent<Escape>().goBackPanel;
                         if (bagBackPanel == "HudPanel")
                         {
                             ScreenManager.SetActive("Canvas", "HudPanel");
@@ -990,7 +990,7 @@ public class TransitionManager : MonoBehaviour
                     }
                     else
                     {
-                        string bagBackPanel = control.GetComponent<ButtonTransition>().dependencies[0].GetComponent<Escape>().goBackPanel;
+                        string bagBackPanel = transit.dependencies[0].GetComponent<Escape>().goBackPanel;
                         if (bagBackPanel == "HudPanel")
                         {
                             ScreenManager.SetActive("Canvas", "HudPanel");
@@ -1080,7 +1080,7 @@ public class TransitionManager : MonoBehaviour
                 }
                 else
                 {
-                    string bagBackPanel = control.GetComponent<ButtonTransition>().dependencies[0].GetComponent<Escape>().goBackPanel;
+                    string bagBackPanel = transit.dependencies[0].GetComponent<Escape>().goBackPanel;
                     if (bagBackPanel == "HudPanel")
                     {
                         ScreenManager.SetActive("Canvas", "HudPanel");
@@ -1820,17 +1820,17 @@ public class TransitionManager : MonoBehaviour
                 goGetCoinsMessage.GetComponent<Escape>().goBackPanel = screenBeforeGetCoins;
                 break;
             case "InactiveButton":
-                control.GetComponent<ButtonTransition>().dependencies[0].SetActive(false);
+                transit.dependencies[0].SetActive(false);
                 break;
             case "InactiveButtonGamePlay":
-                control.GetComponent<ButtonTransition>().dependencies[0].SetActive(false);
+                transit.dependencies[0].SetActive(false);
                 string screenBeforeBagPurchase = ScreenManager.Instance.CurrentScreen;
                 GameObject goGetCartridgesMessage3 = ScreenManager.SetActive("Canvas", "BagPurchasePanel");
                 goGetCartridgesMessage3.GetComponent<Escape>().goBackPanel = screenBeforeBagPurchase == "GamePlay" ? "HudPanel" : screenBeforeBagPurchase;
                 goGetCartridgesMessage3.GetComponent<Escape>().enabled = false;
                 break;
             case "InactiveButton1":
-                control.GetComponent<ButtonTransition>().dependencies[0].SetActive(false);
+                transit.dependencies[0].SetActive(false);
                 string screenBeforeBagConfirm = ScreenManager.Instance.CurrentScreen;
                 GameObject goGetCartridgesMessage4 = ScreenManager.SetActive("Canvas", "BagConfirmPanel");
                 goGetCartridgesMessage4.SetActive(true);
@@ -1838,7 +1838,7 @@ public class TransitionManager : MonoBehaviour
                 break;
             case "ProceedButton":
                 // The Deactivator component is enabled before Activate is called on it.
-                control.GetComponent<ButtonTransition>().dependencies[0].GetComponent<Deactivator>().enabled = true;
+                transit.dependencies[0].GetComponent<Deactivator>().enabled = true;
                 transit.dependencies[0].GetComponent<Deactivator>().Activate();
                 break;
             case "NextDuckButton":
